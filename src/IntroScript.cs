@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateScript {
+
+	public string ScriptName {
+		get { return "Intro"; }
+	}
+
+	public float lengthInSeconds;		// How long stage should last
+	public float secondsBetweenSpawns;	// Spawn interval
+	private float spawnSecondsAccumulator;
+	private float timeLeft;
+	
+	private bool SurviveDisplayed = false;
+	private GameObject VS;
+
+	/// <summary>
+	/// Side effect: reading this destroys VS once time is up, so call it only when ready to end the
+	/// stage.
+	/// </summary>
+	public bool IsFinished {
+		get {
+			if (VS != null && timeLeft <= 0f) {
+				Destroy(VS);
+			}
+			return timeLeft <= 0f;
+		}
+	}
+
+	public void Init ()
+	{
+		timeLeft = lengthInSeconds;
+		SurviveDisplayed = false;
+	}
+
+	public void Invoke ()
+	{
+		timeLeft -= Time.deltaTime;
+
+		// The survive banner is shown once, on the first frame with at least 3 seconds left.
+		if (!SurviveDisplayed && timeLeft >= 3f)
+		{
+			var survive = Instantiate(Resources.Load("RombieSurvive")) as GameObject;
+			survive.transform.position = new Vector3 (0f, 0f, 0f);
+			SurviveDisplayed = true;
+		}
+
+		else if (timeLeft < 3f && timeLeft >= 2f)
+		{
+			var ay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			ay.transform.position = new Vector3 (-1.4f, 4.1f, 0f);
+			ay.GetComponent<RombieIntroScript>().SetSprite(0);
+		}
+
+		else if (timeLeft < 2f && timeLeft >= 1f)
+		{
+			var ayy = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			ayy.transform.position = new Vector3 (0.3f, 4.1f, 0f);
+			ayy.GetComponent<RombieIntroScript>().SetSprite(1);
+		}
+
+		else if (timeLeft < 1f)
+		{
+			var ayyay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			ayyay.transform.position = new Vector3 (1.7f, 4.1f, 0f);
+			ayyay.GetComponent<RombieIntroScript>().SetSprite(2);
+		}
+
+	}
+
+	public void Reset ()
+	{}
+
+
+
+}
