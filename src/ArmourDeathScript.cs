@@ -1,5 +1,5 @@
 using UnityEngine;
-using Pool;
+using static Pool;
 
 /// <summary>
 /// The script that plays a bullet breaking armour.

@@ -76,7 +76,7 @@ public class WoobiAdsScript : MonoBehaviour {
 	{
 		try 
 		{
-			WoobiBridge.GetAndShowSponsoredBy("YOUR_WOOBI_APP_ID");
+			WoobiBridge.GetAndShowSponsoredBy("YOUR_WOOBI_APP_ID", ClientID);
 		}
 		
 		catch (Exception e)

@@ -1,8 +1,9 @@
 using System;
-using UnityEngine;
 
 namespace SELDANOR.Graphics.Sprite 
 {
+	using UnityEngine;
+
 	/// <summary>
 	/// This component will animate the sprite renderer provided to it using a specified FPS and an array of sprites
 	/// </summary>
