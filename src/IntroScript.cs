@@ -31,6 +31,7 @@ public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateSc
 	{
 		timeLeft = lengthInSeconds;
 		SurviveDisplayed = false;
+		VS = GameObject.Find("VS");
 	}
 
 	public void Invoke ()
