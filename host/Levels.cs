@@ -152,7 +152,7 @@ public static class Levels
 		Add<PlayerScript>(player, p =>
 		{
 			p.fps = 8; p.outOfAmmoFps = 6; p.deathAnimationFps = 8; p.blinkFps = 12; p.blinkDelayer = 3;
-			p.playerXMoveSpeed = 10; p.boostEndTime = 3; p.boostMultiplier = 3;
+			p.playerXMoveSpeed = 15; p.boostEndTime = 3; p.boostMultiplier = 3;
 			p.firingEmptyAudioClip = Clip("Sound/firingEmpty", 0.1f); p.firingNormalAudioClip = Clip("Sound/firing", 0.1f);
 			p.outOfAmmoAudioClip = Clip("Sound/outOfAmmo", 0.5f); p.reloadAudioClip = Clip("Sound/reload", 0.2f);
 			p.deathAudioClip = Clip("Sound/death", 0.5f); p.unlimitedAmmoAudioClip = Clip("Sound/unlimitedAmmo", 0.5f);
@@ -198,12 +198,12 @@ public static class Levels
 			{
 				new StandardSpawnStateScript.OutcomeSet
 				{
-					secondsBetweenSpawns = 2, nothingChance = 0.3f,
+					secondsBetweenSpawns = 2.5f, nothingChance = 0.3f,
 					outcomes = new[] { Outcome("BlackHole", 0.2f), Outcome("PaperPlane", 0.2f), Outcome("Stapler", 0.1f), Outcome("Enemy", 0.2f) }
 				},
 				new StandardSpawnStateScript.OutcomeSet
 				{
-					secondsBetweenSpawns = 3, nothingChance = 0.4f,
+					secondsBetweenSpawns = 4, nothingChance = 0.4f,
 					outcomes = new[] { Outcome("Sharpener", 0.2f), Outcome("PaperJet", 0.2f), Outcome("Spider", 0.1f), Outcome("Highlighter", 0.1f) }
 				}
 			};
@@ -230,7 +230,7 @@ public static class Levels
 		{
 			new EnemySpawnerScript.SpawnPhase
 			{
-				secondsBetweenSpawn = 3, startTimeInSeconds = 0, endTimeInSeconds = 60, nothingChance = 0.5f,
+				secondsBetweenSpawn = 4, startTimeInSeconds = 0, endTimeInSeconds = 60, nothingChance = 0.5f,
 				blackHoleChance = 0.1f, paperPlaneChance = 0.1f, sharpenerChance = 0.05f, goofyPencilChance = 0.05f, staplerChance = 0.05f,
 				paperBallChance = 0.05f, paperJetChance = 0.05f, rombieChance = 0.05f, hbPencilChance = 0.05f, highlighterChance = 0.05f,
 				fountainPenChance = 0.05f, spiderChance = 0.05f
