@@ -182,7 +182,6 @@ public class BaseEnemyScript : AutoDestroyOffScreenScript {
 		// is removed.
 		scoreTimeUntilDeath-=Time.deltaTime;
 		if (scoreTimeUntilDeath<=0.0f) {
-			AwardPoints();			
 			DestroySelf();
 		}
 	}
