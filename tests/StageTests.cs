@@ -91,4 +91,88 @@ public class StageTests
 		Assert.Null(Play.Seen("sprite TransformableSprite(Clone) world (0.00, 0.00) screen (360, 640) Tutorial/slide"));
 		Assert.Equal(2, PlayerPrefs.GetInt("tutorial"));
 	}
+
+	/// <summary>Plays until the intro ends and returns the time it did, noting each clone that appears above the view from then on.</summary>
+	private static float PlayFromIntroEnd(float seconds, List<(float at, GameObject spawned)> spawns, Func<bool> done = null)
+	{
+		var known = new HashSet<GameObject>(Engine.SceneObjects);
+		float start = -1;
+		Play.Bot(seconds, () =>
+		{
+			if (start < 0 && !GameObject.Find("VS")) start = Time.time;
+			foreach (var g in Engine.SceneObjects.Where(g => !known.Contains(g)).ToList())
+			{
+				known.Add(g);
+				if (start >= 0 && g.name.EndsWith("(Clone)") && g.transform.position.y > 5) spawns.Add((Time.time - start, g));
+			}
+			return done != null && done();
+		}, Head);
+		return start;
+	}
+
+	[Fact]
+	public void StandardSpawnStageSpawnsFromItsOutcomeSetsAtTheirIntervalsForItsLength()
+	{
+		Play.StartGame(3, ("tutorial", 2));
+		var spawns = new List<(float at, GameObject spawned)>();
+		PlayFromIntroEnd(22, spawns);
+		var firstSet = spawns.Where(s => Math.Abs(s.at - 2.51f * Math.Round(s.at / 2.51f)) < 0.05f)
+			.Select(s => s.at.ToString("F1") + " " + s.spawned.name);
+		Assert.Equal(new[] { "2.5 PaperPlane(Clone)", "5.0 Stapler(Clone)", "7.5 BlackHole(Clone)", "10.1 Enemy(Clone)" }, firstSet);
+		Assert.Single(spawns, s => s.spawned.name == "Enemy(Clone)");
+	}
+
+	[Fact]
+	public void PrintStageScrollsTilesThatVanishUnderTheCharacterAndPaysTheShareCleared()
+	{
+		var player = Play.StartGame(3, ("tutorial", 2));
+		var container = GameObject.Find("TileContainer(Clone)").transform;
+		var print = Object.FindObjectOfType<PrintMechanicScript>();
+		var tiles = container.GetComponentsInChildren<TileScript>();
+		float from = container.position.y;
+		Play.Bot(30, () => container.position.y < from);
+		Assert.Equal(0, print.percentComplete);
+		Play.Bot(3);
+		Assert.True(Play.Count("sprite Tile(Clone)") > 4);
+
+		float percent = 0, y = container.position.y;
+		int score = 0, paid = 0, cleared = 0;
+		Play.Bot(10, () =>
+		{
+			if (container.position.y > y) { paid = ScoreControllerScript.score - score; return true; }
+			percent = print.percentComplete;
+			cleared = tiles.Count(t => !t.renderer.enabled);
+			score = ScoreControllerScript.score;
+			y = container.position.y;
+			return false;
+		});
+		Assert.InRange(cleared, 1, tiles.Length - 1);
+		Assert.Equal(100f * cleared / tiles.Length, percent, 2);
+		Assert.InRange(paid, Mathf.CeilToInt(500 * percent / 100), Mathf.CeilToInt(500 * percent / 100) + 2);
+	}
+
+	[Fact]
+	public void RombieRaveShowsRaveBackgroundsAndSteersRombiesWhileInkIsUnlimited()
+	{
+		var player = Play.StartGame(3, ("tutorial", 2));
+		Play.Bot(60, () => Backgrounds() == "rave");
+		Assert.True(player.unlimitedAmmoActive);
+		float from = Time.time;
+		int steered = 0;
+		Play.Bot(10, () =>
+		{
+			foreach (var r in Object.FindObjectsOfType(typeof(RombieScript)).Cast<RombieScript>().Where(r => r.health > 0 && r.WasEverVisible && Math.Abs(r.transform.position.x - player.transform.position.x) > 0.3f))
+			{
+				Assert.Equal(Math.Sign(player.transform.position.x - r.transform.position.x), Math.Sign(r.xBaseSpeed));
+				steered++;
+			}
+			if (!player.unlimitedAmmoActive) return true;
+			Assert.Contains(" Inkjet/unlimitedAmmo", Play.Seen("sprite CurrentCharacter"));
+			return false;
+		});
+		Assert.InRange(Time.time - from, 7.9f, 8.1f);
+		Assert.True(steered > 10);
+		Assert.NotNull(GameObject.Find("Boss(Clone)"));
+		Assert.Equal("none", Backgrounds());
+	}
 }
