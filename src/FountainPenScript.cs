@@ -108,7 +108,7 @@ public class FountainPenScript : BaseEnemyScript {
 
                     spriteRenderer.sprite = chargingSprites[spriteIndex];
                 }
-                else if (timeActive > 0.19f && timeActive < 0.2f)
+                else if (timeActive > 0.19f && timeActive <= 0.2f)
                 {
                     var inkCloud = (GameObject)Instantiate(Resources.Load("InkCloud"), new Vector3(transform.localPosition.x - 0.2f, transform.localPosition.y, 0f), Quaternion.identity);
                 }

@@ -175,4 +175,57 @@ public class StageTests
 		Assert.NotNull(GameObject.Find("Boss(Clone)"));
 		Assert.Equal("none", Backgrounds());
 	}
+
+	[Fact]
+	public void BossComesDownAttacksWithHandsHeadAndAmmoTakesTwelveHitsAndEndsItsStage()
+	{
+		Play.StartGame(6, ("tutorial", 2));
+		Play.Bot(60, () => GameObject.Find("Boss(Clone)"), Head);
+		var boss = GameObject.Find("Boss(Clone)");
+		var brain = boss.GetComponent<BossBrainScript>();
+		var bar = GameObject.Find("GreenBackground").transform;
+		float barFrom = bar.localPosition.x;
+		Assert.InRange(boss.transform.position.y, 7.2f, 7.35f);
+		Play.Bot(5, () => boss.transform.position.y <= 3.55f, Head);
+		Play.Bot(1, null, Head);
+		Assert.InRange(boss.transform.position.y, 3.5f, 3.55f);
+
+		var attacks = typeof(BossBrainScript).GetField("NumberOfAttacks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		var preparedAt = new Dictionary<BossHandScript, float>();
+		var known = new HashSet<GameObject>(Engine.SceneObjects);
+		int lastAttacks = (int)attacks.GetValue(brain), thirdAttacks = 0, swept = 0;
+		var ballsAtHits = new List<int>();
+		Play.Bot(150, () =>
+		{
+			var fresh = Engine.SceneObjects.Where(g => !known.Contains(g)).Select(g => g.name).ToList();
+			known.UnionWith(Engine.SceneObjects);
+			foreach (var hand in boss.GetComponentsInChildren<BossHandScript>())
+			{
+				if (hand.HandStatus == BossHandScript.BossHandStatus.PREPARING && !preparedAt.ContainsKey(hand)) preparedAt[hand] = Time.time;
+				if (hand.HandStatus == BossHandScript.BossHandStatus.ATTACKING && preparedAt.ContainsKey(hand))
+				{
+					Assert.InRange(Time.time - preparedAt[hand], 1.99f, 2.05f);
+					preparedAt.Remove(hand);
+				}
+				if (hand.HandStatus == BossHandScript.BossHandStatus.ATTACKING && hand.transform.position.y < -2) swept++;
+			}
+			int hits = (int)Math.Round((barFrom - bar.localPosition.x) / 0.2f), now = (int)attacks.GetValue(brain);
+			if (now != lastAttacks && fresh.Contains("PaperBall(Clone)")) ballsAtHits.Add(hits);
+			if (now == 0 && lastAttacks == 2)
+			{
+				Assert.Contains("Ammo(Clone)", fresh);
+				thirdAttacks++;
+			}
+			lastAttacks = now;
+			return brain.IsDead();
+		}, Head);
+		Assert.True(brain.IsDead());
+		Assert.Equal(2.4f, barFrom - bar.localPosition.x, 3);
+		Assert.True(swept > 0);
+		Assert.True(thirdAttacks > 0);
+		Assert.NotEmpty(ballsAtHits);
+		Assert.All(ballsAtHits, hits => Assert.True(hits >= 5));
+		Play.Bot(0.1f);
+		Assert.Equal("plain", Backgrounds());
+	}
 }
