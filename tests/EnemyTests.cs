@@ -125,4 +125,50 @@ public class EnemyTests
 		var ball = Drop("PaperBall", 0, 3).GetComponent<BaseEnemyScript>();
 		Assert.Equal(1, ball.health);
 	}
+
+	[Fact]
+	public void EnemySpawnerSpawnsByChanceFromThePhaseActiveAtTheTime()
+	{
+		Play.StartGame();
+		var spawner = Object.FindObjectOfType<EnemySpawnerScript>();
+		System.Func<int, string[]> force = times =>
+		{
+			var before = new System.Collections.Generic.HashSet<GameObject>(Engine.SceneObjects);
+			for (int i = 0; i < times; i++) spawner.ForceSpawn();
+			var spawned = Engine.SceneObjects.Where(g => !before.Contains(g) && g.GetComponent<BaseEnemyScript>() != null).ToList();
+			Assert.All(spawned, g => Assert.True(g.transform.position.y > 5));
+			return spawned.Select(g => g.name).ToArray();
+		};
+		var first = force(2000);
+		Assert.InRange(first.Length, 1100, 1230);
+		Assert.InRange(first.Count(n => n == "BlackHole(Clone)"), 120, 215);
+		Assert.InRange(first.Count(n => n == "Spider(Clone)"), 50, 120);
+		force(1700);
+		var second = force(1000);
+		Assert.InRange(second.Length, 700, 800);
+		Assert.InRange(second.Count(n => n == "PaperJet(Clone)"), 55, 115);
+	}
+
+	[Fact]
+	public void SimpleEnemyFallsIsRemovedOnceGoneReloadsTheLevelOnTouchAndScoresTenWhenHit()
+	{
+		var player = Play.StartGame();
+		var falling = Drop("Enemy", 1.5f, 4);
+		Play.Do("wait 0.5");
+		Assert.Equal(4 - 30 * 0.075f, falling.transform.position.y, 2);
+		Assert.NotNull(Play.Seen("sprite Enemy(Clone)"));
+		Play.Do("wait 1.8");
+		Assert.True(falling == null);
+
+		var hit = Drop("Enemy", 1.5f, 4).GetComponent<EnemyScript>();
+		int score = ScoreControllerScript.score;
+		hit.OnHitByInkBullet();
+		Assert.Equal(score + 10, ScoreControllerScript.score);
+		Assert.True(hit.IsDead());
+
+		Drop("Enemy", player.transform.position.x, -1.5f);
+		Play.Do("wait 0.4");
+		Assert.Contains("level: MainMenu", Play.Printed.Skip(2));
+		Assert.Equal(new[] { "MainMenu" }, Engine.LoadedLevels);
+	}
 }
