@@ -107,26 +107,8 @@ public static class Levels
 		Add<ScoreControllerScript>(score, s => { s.rateOfIncrease = 0.1f; s.startingOffset = 0.2f; s.enabled = false; });
 
 		var characters = Obj("AvailableCharactersController");
-		Add<InkjetCharacterScript>(characters, c =>
-		{
-			c.sprite = S("Inkjet"); c.sleeping = S("Inkjet/sleeping");
-			c.fullInk = Frames("Inkjet/fullInk", 2); c.threeInk = Frames("Inkjet/threeInk", 2); c.twoInk = Frames("Inkjet/twoInk", 2);
-			c.oneInk = Frames("Inkjet/oneInk", 2); c.zeroInk = Frames("Inkjet/zeroInk", 2);
-			c.fullInkBoost = Frames("Inkjet/fullInkBoost", 2); c.threeInkBoost = Frames("Inkjet/threeInkBoost", 2); c.twoInkBoost = Frames("Inkjet/twoInkBoost", 2);
-			c.oneInkBoost = Frames("Inkjet/oneInkBoost", 2); c.zeroInkBoost = Frames("Inkjet/zeroInkBoost", 2);
-			c.unlimitedAmmo = Frames("Inkjet/unlimitedAmmo", 2); c.unlimitedAmmoArmour = Frames("Inkjet/unlimitedAmmoArmour", 2);
-			c.armour = Frames("Inkjet/armour", 2); c.armourNoInk = Frames("Inkjet/armourNoInk", 2); c.death = Frames("Inkjet/death", 3);
-		});
-		Add<ScarlettCharacter>(characters, c =>
-		{
-			c.sprite = S("Scarlett"); c.sleeping = S("Scarlett/sleeping");
-			c.fullInk = Frames("Scarlett/fullInk", 2); c.threeInk = Frames("Scarlett/threeInk", 2); c.twoInk = Frames("Scarlett/twoInk", 2);
-			c.oneInk = Frames("Scarlett/oneInk", 2); c.zeroInk = Frames("Scarlett/zeroInk", 2);
-			c.fullInkBoost = Frames("Scarlett/fullInkBoost", 2); c.threeInkBoost = Frames("Scarlett/threeInkBoost", 2); c.twoInkBoost = Frames("Scarlett/twoInkBoost", 2);
-			c.oneInkBoost = Frames("Scarlett/oneInkBoost", 2); c.zeroInkBoost = Frames("Scarlett/zeroInkBoost", 2);
-			c.unlimitedAmmo = Frames("Scarlett/unlimitedAmmo", 2); c.unlimitedAmmoArmour = Frames("Scarlett/unlimitedAmmoArmour", 2);
-			c.armour = Frames("Scarlett/armour", 2); c.armourNoInk = Frames("Scarlett/armourNoInk", 2); c.death = Frames("Scarlett/death", 3);
-		});
+		CharacterSprites(characters.AddComponent<InkjetCharacterScript>(), "Inkjet");
+		CharacterSprites(characters.AddComponent<ScarlettCharacter>(), "Scarlett");
 		characters.AddComponent<AvailableCharactersControllerScript>();
 
 		// Built before CurrentCharacter, whose Awake sets the lock that this one's Awake clears.
@@ -173,6 +155,15 @@ public static class Levels
 
 		Sprite(Obj("Main_Menu_Logo", 0, 3), S("Main_Menu_Logo", 4, 2));
 		Sprite(Obj("LevelLoading"), S("LevelLoading", 2, 1)).AddComponent<LoaderDisplayScript>();
+	}
+
+	/// <summary>Fills a character's sprite and its sprite sets, each named after its field.</summary>
+	private static void CharacterSprites(MonoBehaviour character, string name)
+	{
+		foreach (var field in character.GetType().GetFields().Where(f => f.FieldType == typeof(Sprite[])))
+			field.SetValue(character, Frames(name + "/" + field.Name, 2));
+		character.GetType().GetField("sprite").SetValue(character, S(name));
+		character.GetType().GetField("sleeping").SetValue(character, S(name + "/sleeping"));
 	}
 
 	private static StandardSpawnStateScript.Outcome Outcome(string prefab, float chance)

@@ -5,11 +5,6 @@ using Object = UnityEngine.Object;
 
 public class EnemyTests
 {
-	private static GameObject Drop(string prefab, float x, float y)
-	{
-		return (GameObject)Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
-	}
-
 	/// <summary>In play, with the character moved to the left edge.</summary>
 	private static PlayerScript AtLeftEdge(int seed = 1)
 	{
@@ -21,7 +16,7 @@ public class EnemyTests
 	/// <summary>Drops a side-moving enemy a little way from the edge it is heading for.</summary>
 	private static BaseEnemyScript DropNearItsEdge(string prefab)
 	{
-		var enemy = Drop(prefab, 0, 4).GetComponent<BaseEnemyScript>();
+		var enemy = Play.Drop(prefab, 0, 4).GetComponent<BaseEnemyScript>();
 		enemy.transform.position = new Vector3(System.Math.Sign(enemy.xBaseSpeed) * 1.9f, 4, 0);
 		return enemy;
 	}
@@ -30,11 +25,11 @@ public class EnemyTests
 	public void EnemiesMoveEachInTheirOwnWayAndAreRemovedOffScreen()
 	{
 		AtLeftEdge();
-		var leaving = Drop("PaperPlane", 1.5f, -4.8f);
-		var plane = Drop("PaperPlane", 1.5f, 4);
-		var vertical = Drop("VerticalPencil", 0.5f, 4);
-		var horizontal = Drop("HorizontalPencil", 2, 4);
-		var rombie = Drop("Rombie", 1, 4);
+		var leaving = Play.Drop("PaperPlane", 1.5f, -4.8f);
+		var plane = Play.Drop("PaperPlane", 1.5f, 4);
+		var vertical = Play.Drop("VerticalPencil", 0.5f, 4);
+		var horizontal = Play.Drop("HorizontalPencil", 2, 4);
+		var rombie = Play.Drop("Rombie", 1, 4);
 		var stapler = DropNearItsEdge("Stapler");
 		var spider = DropNearItsEdge("Spider");
 		float staplerSpeed = stapler.xBaseSpeed, spiderSpeed = spider.xBaseSpeed;
@@ -56,9 +51,9 @@ public class EnemyTests
 	public void ShootersFireStopAndChargeAndTheHighlighterDrawsItsLine()
 	{
 		AtLeftEdge();
-		var sharpener = Drop("Sharpener", 1.5f, 4.5f);
-		var jet = Drop("PaperJet", 0.5f, 4.5f);
-		var highlighter = Drop("Highlighter", 0, 4.5f);
+		var sharpener = Play.Drop("Sharpener", 1.5f, 4.5f);
+		var jet = Play.Drop("PaperJet", 0.5f, 4.5f);
+		var highlighter = Play.Drop("Highlighter", 0, 4.5f);
 		var tacks = new System.Collections.Generic.HashSet<Object>();
 		System.Action<float> play = seconds =>
 		{
@@ -88,7 +83,7 @@ public class EnemyTests
 	public void FountainPenStopsTensesThenChargesLeavingAnInkCloud()
 	{
 		AtLeftEdge();
-		var pen = Drop("FountainPen", 1.5f, 5.5f).GetComponent<FountainPenScript>();
+		var pen = Play.Drop("FountainPen", 1.5f, 5.5f).GetComponent<FountainPenScript>();
 		Play.Do("wait 1");
 		float stoppedAt = pen.transform.position.y;
 		Assert.InRange(pen.renderer.bounds.max.y, 4.4f, 4.5f);
@@ -105,14 +100,14 @@ public class EnemyTests
 	public void InkHitsTakeHealthAKillAwardsPointsAndMinusOneIsInvulnerable()
 	{
 		AtLeftEdge();
-		var hole = Drop("BlackHole", -2.3f, 3).GetComponent<BaseEnemyScript>();
+		var hole = Play.Drop("BlackHole", -2.3f, 3).GetComponent<BaseEnemyScript>();
 		Play.Do("wait 0.1", "release", "wait 0.4");
 		Assert.Equal(-1, hole.health);
 		Assert.NotNull(Play.Seen("sprite BlackHole(Clone)"));
 		Assert.Null(GameObject.Find("DeathEyes(Clone)"));
 		Play.Do("touch 360 300", "wait 0.8");
 
-		var pencil = Drop("VerticalPencil", 0, 4).GetComponent<BaseEnemyScript>();
+		var pencil = Play.Drop("VerticalPencil", 0, 4).GetComponent<BaseEnemyScript>();
 		Play.Do("wait 0.1", "release", "wait 0.6");
 		Assert.Equal(1, pencil.health);
 		Assert.NotNull(Play.Seen("sprite VerticalPencil(Clone)"));
@@ -122,7 +117,7 @@ public class EnemyTests
 		Assert.Null(GameObject.Find("VerticalPencil(Clone)"));
 		Assert.InRange(ScoreControllerScript.score - score, 15, 40);
 
-		var ball = Drop("PaperBall", 0, 3).GetComponent<BaseEnemyScript>();
+		var ball = Play.Drop("PaperBall", 0, 3).GetComponent<BaseEnemyScript>();
 		Assert.Equal(1, ball.health);
 	}
 
@@ -153,20 +148,20 @@ public class EnemyTests
 	public void SimpleEnemyFallsIsRemovedOnceGoneReloadsTheLevelOnTouchAndScoresTenWhenHit()
 	{
 		var player = Play.StartGame();
-		var falling = Drop("Enemy", 1.5f, 4);
+		var falling = Play.Drop("Enemy", 1.5f, 4);
 		Play.Do("wait 0.5");
 		Assert.Equal(4 - 30 * 0.075f, falling.transform.position.y, 2);
 		Assert.NotNull(Play.Seen("sprite Enemy(Clone)"));
 		Play.Do("wait 1.8");
 		Assert.True(falling == null);
 
-		var hit = Drop("Enemy", 1.5f, 4).GetComponent<EnemyScript>();
+		var hit = Play.Drop("Enemy", 1.5f, 4).GetComponent<EnemyScript>();
 		int score = ScoreControllerScript.score;
 		hit.OnHitByInkBullet();
 		Assert.Equal(score + 10, ScoreControllerScript.score);
 		Assert.True(hit.IsDead());
 
-		Drop("Enemy", player.transform.position.x, -1.5f);
+		Play.Drop("Enemy", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.4");
 		Assert.Contains("level: MainMenu", Play.Printed.Skip(2));
 		Assert.Equal(new[] { "MainMenu" }, Engine.LoadedLevels);

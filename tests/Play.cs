@@ -30,6 +30,12 @@ public static class Play
 		foreach (var command in commands) Commands.Run(command);
 	}
 
+	/// <summary>Drops a prefab at a point, as the spawners do.</summary>
+	public static GameObject Drop(string prefab, float x, float y)
+	{
+		return (GameObject)Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
+	}
+
 	/// <summary>The line of show that starts with the given text, or null.</summary>
 	public static string Seen(string start) { return Engine.Show().FirstOrDefault(l => l.StartsWith(start)); }
 

@@ -5,12 +5,6 @@ using Object = UnityEngine.Object;
 
 public class PlayTests
 {
-	/// <summary>Drops a prefab at a point, as the spawners do.</summary>
-	private static GameObject Drop(string prefab, float x, float y)
-	{
-		return (GameObject)Object.Instantiate(Resources.Load(prefab), new Vector3(x, y, 0), Quaternion.identity);
-	}
-
 	private static int Flying() { return Object.FindObjectsOfType(typeof(InkBulletScript)).Cast<InkBulletScript>().Count(b => !b.IsFree); }
 
 	[Fact]
@@ -22,7 +16,7 @@ public class PlayTests
 		Assert.Null(Play.Seen("shape Key Trail"));
 		Assert.NotNull(Play.Seen("shape Yellow Trail"));
 
-		Drop("PaperPlane", 0, 1);
+		Play.Drop("PaperPlane", 0, 1);
 		Play.Do("wait 0.5");
 		Assert.Contains(" KeyInk/explosion/", Play.Seen("sprite KeyInkBullet(Clone)"));
 		Assert.Equal(2, Play.Count("sprite DeathEyes(Clone)"));
@@ -72,7 +66,7 @@ public class PlayTests
 		Assert.InRange(early, 5, 30);
 		Assert.Equal("text ScoreController \"SCORE: " + early + "\"", Play.Seen("text ScoreController"));
 
-		Drop("PaperPlane", 0, 3);
+		Play.Drop("PaperPlane", 0, 3);
 		Play.Do("wait 0.3", "tap 360 300", "wait 0.4");
 		Assert.EndsWith(" Digit/1", Play.Seen("sprite TransformableSprite(Clone)"));
 		int jump = 0;
@@ -89,7 +83,7 @@ public class PlayTests
 	/// <summary>Drops a pickup above the character and waits until it is taken.</summary>
 	private static void PickUp(string prefab, PlayerScript player)
 	{
-		var pickup = Drop(prefab, player.transform.position.x, -1.5f);
+		var pickup = Play.Drop(prefab, player.transform.position.x, -1.5f);
 		for (int frame = 0; frame < 60 && pickup && !pickup.audio.isPlaying; frame++) Engine.Frame();
 	}
 
@@ -145,12 +139,12 @@ public class PlayTests
 	{
 		var player = Play.StartGame(1, ("coins", 5));
 		PickUp("Armor", player);
-		Drop("PaperPlane", player.transform.position.x, -1.5f);
+		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.3");
 		Assert.False(player.armorActive);
 		Assert.Contains(" ArmourShatter/", Play.Seen("sprite ArmourDeathAnimation(Clone)"));
 
-		Drop("PaperPlane", player.transform.position.x, -1.5f);
+		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.3");
 		Assert.NotNull(Play.Seen("sprite ContinueGame(Clone)"));
 		Assert.Equal("text ContinueGame(Clone) \"5\"", Play.Seen("text ContinueGame(Clone)"));
@@ -165,7 +159,7 @@ public class PlayTests
 		Assert.Null(GameObject.Find("ContinueGame(Clone)"));
 		Assert.NotEqual(y, strip.position.y);
 
-		Drop("PaperPlane", player.transform.position.x, -1.5f);
+		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.4");
 		Assert.Contains(" PlayerDeath/", Play.Seen("sprite CurrentCharacter"));
 		Play.Do("wait 1");
@@ -190,7 +184,7 @@ public class PlayTests
 
 		PickUp("Armor", player);
 		Assert.True(music.mute);
-		Drop("PaperPlane", player.transform.position.x, -1.5f);
+		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.3");
 		Assert.False(music.mute);
 		PickUp("UnlimitedAmmo", player);
@@ -198,7 +192,7 @@ public class PlayTests
 		Play.Bot(10.1f);
 		Assert.False(music.mute);
 
-		Drop("PaperPlane", player.transform.position.x, -1.5f);
+		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.4");
 		Assert.False(music.isPlaying);
 	}

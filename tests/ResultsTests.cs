@@ -10,7 +10,7 @@ public class ResultsTests
 	{
 		var player = Play.StartGame(1, ("highScore", highScore));
 		Play.Do("wait 1");
-		Object.Instantiate(Resources.Load("PaperPlane"), new Vector3(0, -1.5f, 0), Quaternion.identity);
+		Play.Drop("PaperPlane", 0, -1.5f);
 		Play.Do("wait 2");
 		Assert.Equal(new[] { "EndOfGameMenu" }, Engine.LoadedLevels);
 		return ScoreControllerScript.score;
