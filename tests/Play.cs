@@ -58,7 +58,8 @@ public static class Play
 				.Select(c => c.bounds).Where(b => b.min.y < at.y + 4f && b.max.y > at.y - 0.8f).ToList();
 			var pickup = Object.FindObjectsOfType(typeof(PowerUpScript)).Cast<PowerUpScript>().Where(p => !p.name.StartsWith("Boost")).OrderBy(p => p.transform.position.y).FirstOrDefault();
 			var rombie = player.unlimitedAmmoActive ? Object.FindObjectsOfType(typeof(RombieScript)).Cast<RombieScript>().Where(r => r.health > 0).OrderBy(r => r.transform.position.y).FirstOrDefault() : null;
-			var goal = rombie != null ? rombie.transform.position.x : pickup != null ? pickup.transform.position.x : aim != null && aim() != null ? aim().transform.position.x : at.x;
+			var target = aim == null ? null : aim();
+			var goal = rombie != null ? rombie.transform.position.x : pickup != null ? pickup.transform.position.x : target != null ? target.transform.position.x : at.x;
 			var xs = Enumerable.Range(0, 93).Select(i => -2.3f + i * 0.05f).ToList();
 			Func<float, float> clearance = x => threats.Count == 0 ? 10 : threats.Min(b => Math.Abs(x - b.center.x) - b.extents.x - 0.45f);
 			int here = xs.IndexOf(xs.OrderBy(x => Math.Abs(x - at.x)).First()), low = here, high = here;
@@ -67,7 +68,7 @@ public static class Play
 			var reachable = clearance(xs[here]) > 0.3f ? xs.GetRange(low, high - low + 1) : xs;
 			var best = reachable.OrderByDescending(x => Math.Min(clearance(x), 0.3f)).ThenBy(x => Math.Abs(x - goal)).First();
 			var screenX = Camera.main.WorldToScreenPoint(new Vector3(best, 0, 0)).x.ToString(CultureInfo.InvariantCulture);
-			bool targetAbove = aim != null && aim() != null && Math.Abs(at.x - goal) < 0.4f
+			bool targetAbove = target != null && Math.Abs(at.x - goal) < 0.4f
 				|| Object.FindObjectsOfType(typeof(BaseEnemyScript)).Cast<BaseEnemyScript>().Any(e => e.health > 0 && e.WasEverVisible && Math.Abs(e.transform.position.x - at.x) < 0.3f);
 			bool fire = targetAbove && player.InkAvailable > 0 && frame % 10 == 0;
 			Do(fire ? "release" : Input.touchCount == 0 ? "touch " + screenX + " 300" : "move " + screenX + " 300");

@@ -119,28 +119,43 @@ namespace UnityEngine
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
-			var outer = heldBack;
 			var outerTemplate = buildingTemplate;
-			heldBack = new List<Component>();
 			buildingTemplate = false;
-			GameObject copy;
+			GameObject copy = null;
 			try
 			{
-				copy = Clone(source, null, map);
-				copy.name = source.name + "(Clone)";
-				foreach (var pair in map.Where(p => p.Key is Component).ToList()) CopyFields(pair.Key, pair.Value, map);
-				if (position.HasValue) copy.transform.position = position.Value;
-				if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+				HoldingBackAwake(() =>
+				{
+					copy = Clone(source, null, map);
+					copy.name = source.name + "(Clone)";
+					foreach (var pair in map.Where(p => p.Key is Component).ToList()) CopyFields(pair.Key, pair.Value, map);
+					if (position.HasValue) copy.transform.position = position.Value;
+					if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+				});
 			}
 			finally
 			{
 				buildingTemplate = outerTemplate;
 			}
-			var created = heldBack;
-			heldBack = outer;
-			if (outer != null) outer.AddRange(created);
-			else Awaken(created);
 			return original is GameObject ? copy : map[original];
+		}
+
+		/// <summary>
+		/// Runs a build with Awake held back for the components it creates; then they wake, or, inside
+		/// an outer build, join that build's components.
+		/// </summary>
+		private static void HoldingBackAwake(Action build)
+		{
+			var outer = heldBack;
+			heldBack = new List<Component>();
+			try { build(); }
+			finally
+			{
+				var created = heldBack;
+				heldBack = outer;
+				if (outer != null) outer.AddRange(created);
+				else Awaken(created);
+			}
 		}
 
 		private static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -255,15 +270,7 @@ namespace UnityEngine
 				}
 				LoadedLevels.Add(load.Key);
 				Print("level: " + load.Key);
-				var outer = heldBack;
-				heldBack = new List<Component>();
-				try { build(); }
-				finally
-				{
-					var created = heldBack;
-					heldBack = outer;
-					Awaken(created);
-				}
+				HoldingBackAwake(build);
 			}
 		}
 
@@ -421,9 +428,9 @@ namespace UnityEngine
 			{
 				var p = r.transform.position;
 				var s = camera.WorldToScreenPoint(p);
-				var what = r is SpriteRenderer sr ? "sprite" : "shape";
-				var look = r is SpriteRenderer sr2 ? sr2.sprite.name : r.material.color.ToString();
-				lines.Add(string.Format("{0} {1} world ({2:F2}, {3:F2}) screen ({4:F0}, {5:F0}) {6}", what, r.name, p.x, p.y, s.x, s.y, look));
+				var sprite = r as SpriteRenderer;
+				lines.Add(string.Format("{0} {1} world ({2:F2}, {3:F2}) screen ({4:F0}, {5:F0}) {6}", sprite != null ? "sprite" : "shape", r.name, p.x, p.y, s.x, s.y,
+					sprite != null ? sprite.sprite.name : r.material.color.ToString()));
 			}
 			foreach (var t in FindObjects(typeof(GUIText)).Cast<GUIText>().Where(t => t.enabled))
 				lines.Add("text " + t.name + " \"" + t.text + "\"");

@@ -63,15 +63,14 @@ namespace UnityEngine
 		internal virtual bool ShowsSomething { get { return true; } }
 		internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, new Vector3(1, 1, 0)); } }
 
-		public Bounds bounds
+		public Bounds bounds { get { return Placed(transform, LocalBounds); } }
+
+		/// <summary>Local bounds placed in the world by the transform's position and scale.</summary>
+		internal static Bounds Placed(Transform transform, Bounds local)
 		{
-			get
-			{
-				var local = LocalBounds;
-				var s = transform.lossyScale;
-				var size = Vector3.Scale(local.size, s);
-				return new Bounds(transform.position + Vector3.Scale(local.center, s), new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)));
-			}
+			var s = transform.lossyScale;
+			var size = Vector3.Scale(local.size, s);
+			return new Bounds(transform.position + Vector3.Scale(local.center, s), new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)));
 		}
 	}
 
@@ -145,14 +144,7 @@ namespace UnityEngine
 		public Vector2 size = new Vector2(1, 1);
 		public Vector2 center;
 
-		public override Bounds bounds
-		{
-			get
-			{
-				var s = transform.lossyScale;
-				return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
-			}
-		}
+		public override Bounds bounds { get { return Renderer.Placed(transform, new Bounds(center, new Vector3(size.x, size.y, 0))); } }
 	}
 
 	public abstract class Collider : Component
@@ -166,14 +158,7 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 		public Vector3 center;
 
-		public override Bounds bounds
-		{
-			get
-			{
-				var s = Vector3.Scale(size, transform.lossyScale);
-				return new Bounds(transform.position + Vector3.Scale(center, transform.lossyScale), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-			}
-		}
+		public override Bounds bounds { get { return Renderer.Placed(transform, new Bounds(center, size)); } }
 	}
 
 	public class Collision2D
