@@ -28,6 +28,9 @@ public class BossEventScript : MonoBehaviour, GameStateControllerScript.IGameSta
 	}
 	
 	public void Reset() {
+		Destroy(Boss);
+		Boss=null;
+		bossBrain=null;
 	}
 	
 	/// <summary>

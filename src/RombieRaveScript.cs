@@ -47,7 +47,8 @@ public class RombieRaveScript : MonoBehaviour, GameStateControllerScript.IGameSt
 	
 	public void Reset()
 	{
-		
+		this.timeLeft = this.lengthInSeconds;
+		this.spawnSecondsAccumulator = 0;
 	}
 	
 	/// <summary>

@@ -20,8 +20,9 @@ public class StageTests
 	[Fact]
 	public void StagesRunInOrderWithTheirBackgroundsAndLoopBackAfterTheBoss()
 	{
-		var player = Play.StartGame(6, ("tutorial", 2));
+		var player = Play.StartGame(7, ("tutorial", 2));
 		var seen = new List<string>();
+		var started = new List<float>();
 		var tiles = GameObject.Find("TileContainer(Clone)").transform;
 		float tilesAt = tiles.position.y;
 		Func<bool> record = () =>
@@ -29,12 +30,17 @@ public class StageTests
 			bool printing = tiles.position.y < tilesAt;
 			tilesAt = tiles.position.y;
 			var stage = GameObject.Find("VS") ? "intro" : GameObject.Find("Boss(Clone)") ? "boss" : printing ? "print" : "other";
-			var now = stage + ":" + Backgrounds();
-			if (seen.LastOrDefault() != now) seen.Add(now);
+			var now = stage + ":" + Backgrounds() + (Backgrounds() == "rave" && player.unlimitedAmmoActive ? " unlimited" : "");
+			if (seen.LastOrDefault() != now) { seen.Add(now); started.Add(Time.time); }
 			return false;
 		};
-		Play.Bot(90, () => record() || seen.Count(s => s.StartsWith("boss:plain")) > 0, Head);
-		Assert.Equal(new[] { "intro:page", "other:plain", "print:plain", "other:rave", "boss:none", "boss:plain" }, seen);
+		Play.Bot(120, () => record() || seen.Count(s => s.StartsWith("boss")) == 2, Head);
+		Assert.Equal(new[]
+		{
+			"intro:page", "other:plain", "print:plain", "other:rave unlimited", "boss:none",
+			"other:plain", "print:plain", "other:rave unlimited", "boss:none"
+		}, seen);
+		Assert.InRange(started[8] - started[7], 7.9f, 8.1f);
 	}
 
 	[Fact]
@@ -227,5 +233,6 @@ public class StageTests
 		Assert.All(ballsAtHits, hits => Assert.True(hits >= 5));
 		Play.Bot(0.1f);
 		Assert.Equal("plain", Backgrounds());
+		Assert.Null(GameObject.Find("Boss(Clone)"));
 	}
 }
