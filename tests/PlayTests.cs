@@ -171,29 +171,24 @@ public class PlayTests
 	public void MenuMusicIsMutedInPlayAndGameMusicIsMutedWhilePoweredAndStoppedAtDeath()
 	{
 		Play.Start("MainMenu");
-		var menuMusic = GameObject.Find("CurrentCharacter").audio;
-		Assert.True(menuMusic.isPlaying);
-		Assert.Equal("Music/menu", menuMusic.clip.name);
-		Assert.False(menuMusic.mute);
+		Assert.Equal("audio CurrentCharacter Music/menu", Play.Seen("audio CurrentCharacter"));
 		Play.Do("touch 360 90", "wait 1.1", "release", "wait 0.1");
-		Assert.True(menuMusic.mute);
+		Assert.Equal("audio CurrentCharacter Music/menu muted", Play.Seen("audio CurrentCharacter"));
 		var player = Object.FindObjectOfType<PlayerScript>();
-		var music = GameObject.Find("MusicController").audio;
-		Assert.True(music.isPlaying);
-		Assert.False(music.mute);
+		Assert.Equal("audio MusicController Music/game", Play.Seen("audio MusicController"));
 
 		PickUp("Armor", player);
-		Assert.True(music.mute);
+		Assert.Equal("audio MusicController Music/game muted", Play.Seen("audio MusicController"));
 		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.3");
-		Assert.False(music.mute);
+		Assert.Equal("audio MusicController Music/game", Play.Seen("audio MusicController"));
 		PickUp("UnlimitedAmmo", player);
-		Assert.True(music.mute);
+		Assert.Equal("audio MusicController Music/game muted", Play.Seen("audio MusicController"));
 		Play.Bot(10.1f);
-		Assert.False(music.mute);
+		Assert.Equal("audio MusicController Music/game", Play.Seen("audio MusicController"));
 
 		Play.Drop("PaperPlane", player.transform.position.x, -1.5f);
 		Play.Do("wait 0.4");
-		Assert.False(music.isPlaying);
+		Assert.Null(Play.Seen("audio MusicController"));
 	}
 }

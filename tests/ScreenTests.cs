@@ -5,10 +5,10 @@ using Object = UnityEngine.Object;
 
 public class ScreenTests
 {
-	/// <summary>Clicks a GUI point and returns the Woobi sample's message label.</summary>
+	/// <summary>Clicks a GUI point and returns the Woobi sample's message label once the SDK's answers have come, a frame later.</summary>
 	private static string Click(int x, int y)
 	{
-		Play.Do("click " + x + " " + y);
+		Play.Do("click " + x + " " + y, "wait 0.01");
 		return GUI.LastPass.Last();
 	}
 
@@ -16,12 +16,16 @@ public class ScreenTests
 	public void WoobiSampleButtonsGoThroughTheBridgeAndTheLabelShowsEachResult()
 	{
 		Play.Start("WoobiSample");
-		Play.Do("wait 0.1");
+		Play.Do("wait 0.01");
+		Assert.StartsWith("label \"OnInitialized\"", GUI.LastPass.Last());
 		Assert.Contains("button \"Change staging..\" (30, 130, 240, 80)", GUI.LastPass);
 		Assert.Equal("label \"Staging set to True\" (30, 1240, 690, 40)", Click(100, 170));
 		Assert.Equal("label \"Staging set to False\" (30, 1240, 690, 40)", Click(100, 170));
 		Assert.Contains("log: Woobi: SetStaging(False)", Play.Printed);
-		Assert.StartsWith("label \"Calling initialization. appId = YOUR_ANDROID_APP_ID clientId = TestClientIdUnity\"", Click(100, 520));
+		Play.Do("click 100 520");
+		Assert.StartsWith("label \"Calling initialization. appId = YOUR_ANDROID_APP_ID clientId = TestClientIdUnity\"", GUI.LastPass.Last());
+		Play.Do("wait 0.01");
+		Assert.StartsWith("label \"OnInitialized\"", GUI.LastPass.Last());
 		Assert.StartsWith("label \"OnCloseOffers\"", Click(100, 610));
 		Assert.StartsWith("label \"Got 0 Offers\"", Click(350, 610));
 		Assert.StartsWith("label \"OnClosePopup\"", Click(100, 700));

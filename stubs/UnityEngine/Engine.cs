@@ -24,6 +24,7 @@ namespace UnityEngine
 		private static readonly List<Object> pendingDestroy = new List<Object>();
 		private static readonly List<KeyValuePair<string, bool>> pendingLoads = new List<KeyValuePair<string, bool>>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		private static List<Action> nextFrame = new List<Action>();
 		private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		private static HashSet<long> contacts = new HashSet<long>();
 		private static bool buildingTemplate;
@@ -39,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (var g in scene.Concat(templates.Values)) MarkDestroyed(g);
 			scene.Clear(); templates.Clear(); levels.Clear(); resources.Clear();
-			pendingDestroy.Clear(); pendingLoads.Clear(); coroutines.Clear(); contacts.Clear();
+			pendingDestroy.Clear(); pendingLoads.Clear(); coroutines.Clear(); contacts.Clear(); nextFrame.Clear();
 			LoadedLevels = new List<string>();
 			Application.loadedLevelName = null;
 			FrameCount = 0;
@@ -309,8 +310,19 @@ namespace UnityEngine
 		/// One frame: Start, rigidbodies, enter-contacts, Update, coroutines, visibility, OnGUI,
 		/// pending destroys, pending level loads; then the clock and the one-frame input move on.
 		/// </summary>
+		/// <summary>Delivers an answer from outside the game, as an SDK's callback, at the start of the next frame.</summary>
+		public static void NextFrame(Action answer) { nextFrame.Add(answer); }
+
 		public static void Frame()
 		{
+			var answers = nextFrame;
+			nextFrame = new List<Action>();
+			foreach (var answer in answers)
+			{
+				try { answer(); }
+				catch (Exception e) { Report(e); }
+			}
+
 			foreach (var mb in Behaviours())
 				if (!mb.started && mb.awoken && mb.enabled && !mb.destroyed) { mb.started = true; Send(mb, "Start"); }
 
@@ -419,7 +431,7 @@ namespace UnityEngine
 			foreach (var mb in Behaviours()) Send(mb, "OnApplicationPause", paused);
 		}
 
-		/// <summary>The screen as text: levels and time, visible renderers top to bottom, enabled GUITexts, the last GUI pass.</summary>
+		/// <summary>The screen as text: levels and time, visible renderers top to bottom, enabled GUITexts, playing sounds, the last GUI pass.</summary>
 		public static List<string> Show()
 		{
 			var lines = new List<string> { "levels: " + string.Join(", ", LoadedLevels) + "  time: " + Time.time.ToString("F2") };
@@ -434,6 +446,8 @@ namespace UnityEngine
 			}
 			foreach (var t in FindObjects(typeof(GUIText)).Cast<GUIText>().Where(t => t.enabled))
 				lines.Add("text " + t.name + " \"" + t.text + "\"");
+			foreach (var a in FindObjects(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.isPlaying))
+				lines.Add("audio " + a.name + " " + a.clip.name + (a.mute ? " muted" : ""));
 			lines.AddRange(GUI.LastPass);
 			return lines;
 		}

@@ -1,7 +1,7 @@
 // Stand-in for the Woobi SDK's Android side: an ad network with no offers and no points to give.
 // Init raises onInitialized; offers and popups raise show then close; counts and points are 0; a
 // fetched ad is not successful; GetSponsoredBy answers a campaign record built from the request;
-// the other calls print what they were asked.
+// the other calls print what they were asked. Events and answers arrive on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -21,9 +21,9 @@ public static class WoobiAndroidAccess
 	public static bool IsAlertViewAvailable() { return false; }
 
 	public static void GetOffersCount(string appId, string clientId, string errorFunctionName, string offersCountFunctionName) { Asked("GetOffersCount", appId, clientId, errorFunctionName, offersCountFunctionName); }
-	public static void GetOffersCount(string appId, string clientId, WoobiCountListener.OnErrorDelegate errorListener, WoobiCountListener.OnOffersCountDelegate offersCountListener) { offersCountListener(0); }
+	public static void GetOffersCount(string appId, string clientId, WoobiCountListener.OnErrorDelegate errorListener, WoobiCountListener.OnOffersCountDelegate offersCountListener) { Engine.NextFrame(() => offersCountListener(0)); }
 	public static void GetPopupCount(string appId, string clientId, string errorFunctionName, string popupCountFunctionName) { Asked("GetPopupCount", appId, clientId, errorFunctionName, popupCountFunctionName); }
-	public static void GetPopupCount(string appId, string clientId, WoobiCountListener.OnErrorDelegate errorListener, WoobiCountListener.OnPopupCountDelegate popupCountListener) { popupCountListener(0); }
+	public static void GetPopupCount(string appId, string clientId, WoobiCountListener.OnErrorDelegate errorListener, WoobiCountListener.OnPopupCountDelegate popupCountListener) { Engine.NextFrame(() => popupCountListener(0)); }
 
 	public static void SetStaging(bool enabled) { Asked("SetStaging", enabled); }
 	public static void SetVerbose(bool verbose) { Asked("SetVerbose", verbose); }
@@ -47,7 +47,7 @@ public static class WoobiAndroidAccess
 	public static void PublishPoints(string appId, string clientId, string publicKey, string itemName, string itemValue, string customParams, string errorFunctionName, string publishPointsFunctionName) { Asked("PublishPoints", appId, clientId, itemName, itemValue, customParams); }
 
 	public static void getPoints(string appId, string clientId, string publicKey, string errorFunctionName, string pointsFunctionName) { Asked("getPoints", appId, clientId, errorFunctionName, pointsFunctionName); }
-	public static void getPoints(string appId, string clientId, string publicKey, WoobiGetPointsListener.OnErrorDelegate errorListener, WoobiGetPointsListener.onPointsRetrievedDelegate pointsListener) { pointsListener(0); }
+	public static void getPoints(string appId, string clientId, string publicKey, WoobiGetPointsListener.OnErrorDelegate errorListener, WoobiGetPointsListener.onPointsRetrievedDelegate pointsListener) { Engine.NextFrame(() => pointsListener(0)); }
 
 	/// <summary>Answers a campaign record for this app and client, stamped with the time of the call.</summary>
 	public static void GetSponsoredBy(string appId, string clientId, WoobiSponsoredByListener.OnErrorDelegate errorListener, WoobiSponsoredByListener.OnReadyDelegate readyListener)
@@ -65,7 +65,7 @@ public static class WoobiAndroidAccess
 			{ "timestamp", now.ToUnixTimeMilliseconds() },
 			{ "video", new Dictionary<string, object> { { "mediaTypeOrientation", "none" }, { "videoUrl", "" } } }
 		};
-		readyListener(new WoobiSponsoredBy(JsonSerializer.Serialize(record)));
+		Engine.NextFrame(() => readyListener(new WoobiSponsoredBy(JsonSerializer.Serialize(record))));
 	}
 
 	public static void GetSponsoredBy(string appId, string clientId, string errorFunctionName, string readyFunctionName) { Asked("GetSponsoredBy", appId, clientId, errorFunctionName, readyFunctionName); }

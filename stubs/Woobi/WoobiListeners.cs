@@ -1,4 +1,5 @@
 // Stand-in for the Woobi SDK's listener types that WoobiBridge and WoobiSample name.
+using UnityEngine;
 
 public class WoobiAd
 {
@@ -21,11 +22,12 @@ public static class WoobiEventListener
 	public static event OnEventDelegate onClosePopupListener;
 	public static event OnErrorDelegate onErrorListener;
 
-	internal static void Initialized() { onInitializedListener?.Invoke(); }
-	internal static void ShowOffers() { onShowOffersListener?.Invoke(); }
-	internal static void CloseOffers() { onCloseOffersListener?.Invoke(); }
-	internal static void ShowPopup() { onShowPopupListener?.Invoke(); }
-	internal static void ClosePopup() { onClosePopupListener?.Invoke(); }
+	// Each event reaches the listeners subscribed when it arrives, on the next frame.
+	internal static void Initialized() { Engine.NextFrame(() => onInitializedListener?.Invoke()); }
+	internal static void ShowOffers() { Engine.NextFrame(() => onShowOffersListener?.Invoke()); }
+	internal static void CloseOffers() { Engine.NextFrame(() => onCloseOffersListener?.Invoke()); }
+	internal static void ShowPopup() { Engine.NextFrame(() => onShowPopupListener?.Invoke()); }
+	internal static void ClosePopup() { Engine.NextFrame(() => onClosePopupListener?.Invoke()); }
 }
 
 public static class WoobiCountListener
