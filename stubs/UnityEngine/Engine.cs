@@ -306,13 +306,13 @@ namespace UnityEngine
 
 		private static List<MonoBehaviour> Behaviours() { return FindObjects(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList(); }
 
-		/// <summary>
-		/// One frame: Start, rigidbodies, enter-contacts, Update, coroutines, visibility, OnGUI,
-		/// pending destroys, pending level loads; then the clock and the one-frame input move on.
-		/// </summary>
 		/// <summary>Delivers an answer from outside the game, as an SDK's callback, at the start of the next frame.</summary>
 		public static void NextFrame(Action answer) { nextFrame.Add(answer); }
 
+		/// <summary>
+		/// One frame: answers from outside, Start, rigidbodies, enter-contacts, Update, coroutines, visibility, OnGUI,
+		/// pending destroys, pending level loads; then the clock and the one-frame input move on.
+		/// </summary>
 		public static void Frame()
 		{
 			var answers = nextFrame;
