@@ -30,7 +30,8 @@ public class StageTests
 			bool printing = tiles.position.y < tilesAt;
 			tilesAt = tiles.position.y;
 			var stage = GameObject.Find("VS") ? "intro" : GameObject.Find("Boss(Clone)") ? "boss" : printing ? "print" : "other";
-			var now = stage + ":" + Backgrounds() + (Backgrounds() == "rave" && player.unlimitedAmmoActive ? " unlimited" : "");
+			var backgrounds = Backgrounds();
+			var now = stage + ":" + backgrounds + (backgrounds == "rave" && player.unlimitedAmmoActive ? " unlimited" : "");
 			if (seen.LastOrDefault() != now) { seen.Add(now); started.Add(Time.time); }
 			return false;
 		};
