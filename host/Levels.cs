@@ -479,7 +479,7 @@ public static class Levels
 		Prefab("RombieIntro", () =>
 		{
 			var g = Sprite(Obj("RombieIntro"), null);
-			Add<RombieIntroScript>(g, r => { r.possibleSprites = Frames("RombieIntro", 3, 1.2f, 1.2f); r.totalDisplayTime = 0.2f; });
+			Add<RombieIntroScript>(g, r => { r.possibleSprites = Frames("RombieIntro", 3, 1.2f, 1.2f); r.totalDisplayTime = 1; });
 			return g;
 		});
 		Prefab("Spawners/PrintMechanicAdditionalResources/TileContainer", () =>

@@ -99,13 +99,12 @@ public class BackgroundControllerScript : MonoBehaviour
         get
         {
             var position = 0.0f;
-            // Starts at 0, so 0 is returned when no strip is above world y 0.
+            // The highest strip; starts at 0, so 0 is returned when no strip is above world y 0.
             foreach (var bg in backgrounds)
             {
                 if (bg.transform.position.y > position)
                 {
                     position = bg.transform.position.y;
-                    if (position > Camera.main.ViewportToScreenPoint(new Vector3(0, 0, 0)).y) break;
                 }
             }
 

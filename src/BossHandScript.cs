@@ -68,7 +68,7 @@ public class BossHandScript : MonoBehaviour {
 			BossBrain = Boss.GetComponent<BossBrainScript>();
 		}
 		// Rotation is forced each frame so physics contacts cannot spin the hand.
-		this.transform.rotation=new Quaternion(0,0,0,0);
+		this.transform.rotation=Quaternion.identity;
 		if (bossHandStatus==BossHandStatus.WAITING || bossHandStatus == BossHandStatus.PREPARING) {
 			if(this.transform.position.y<=-1.1f) {
 				this.transform.position=StartingPoint;
@@ -109,6 +109,7 @@ public class BossHandScript : MonoBehaviour {
 			}
 		} else if (collider.tag.Contains("InkBullet")) {
 			this.transform.position=StartingPoint;
+			DeltaTime=0;
 			// The status is set to WAITING just before the check, so any ink hit on a hand counts
 			// as a shot on the boss.
 			bossHandStatus=BossHandStatus.WAITING;

@@ -32,7 +32,7 @@ public class BossHeadScript : MonoBehaviour {
 			BossBrain = Boss.GetComponent<BossBrainScript>();
 		}	
 		// Forced level each frame; the head snaps back to y 3.5 if pushed below -1.55.
-		this.transform.rotation=new Quaternion(0,0,0,0);
+		this.transform.rotation=Quaternion.identity;
 		if(this.transform.position.y<=-1.55f) {
 			this.transform.position=StartingPosition;
 		}

@@ -102,6 +102,7 @@ public class ContinueGameScript : MonoBehaviour
                             if (Input.GetTouch(0).phase == TouchPhase.Began)
                             {
                                 ContinueGame();
+                                return;
                             }
                         }
                     }

@@ -108,7 +108,8 @@ public class FountainPenScript : BaseEnemyScript {
 
                     spriteRenderer.sprite = chargingSprites[spriteIndex];
                 }
-                else if (timeActive > 0.19f && timeActive <= 0.2f)
+                // Only the frame that reaches 0.2 s leaves the ink cloud, at any frame rate.
+                else if (timeActive > 0.2f - Time.deltaTime)
                 {
                     var inkCloud = (GameObject)Instantiate(Resources.Load("InkCloud"), new Vector3(transform.localPosition.x - 0.2f, transform.localPosition.y, 0f), Quaternion.identity);
                 }

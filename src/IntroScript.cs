@@ -12,6 +12,7 @@ public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateSc
 	private float timeLeft;
 	
 	private bool SurviveDisplayed = false;
+	private int IntroSpritesDisplayed = 0;
 	private GameObject VS;
 
 	/// <summary>
@@ -31,6 +32,7 @@ public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateSc
 	{
 		timeLeft = lengthInSeconds;
 		SurviveDisplayed = false;
+		IntroSpritesDisplayed = 0;
 		VS = GameObject.Find("VS");
 	}
 
@@ -46,22 +48,26 @@ public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateSc
 			SurviveDisplayed = true;
 		}
 
-		else if (timeLeft < 3f && timeLeft >= 2f)
+		// Each intro sprite is shown once, on the first frame of its second.
+		else if (timeLeft < 3f && timeLeft >= 2f && IntroSpritesDisplayed < 1)
 		{
+			IntroSpritesDisplayed = 1;
 			var ay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
 			ay.transform.position = new Vector3 (-1.4f, 4.1f, 0f);
 			ay.GetComponent<RombieIntroScript>().SetSprite(0);
 		}
 
-		else if (timeLeft < 2f && timeLeft >= 1f)
+		else if (timeLeft < 2f && timeLeft >= 1f && IntroSpritesDisplayed < 2)
 		{
+			IntroSpritesDisplayed = 2;
 			var ayy = Instantiate(Resources.Load("RombieIntro")) as GameObject;
 			ayy.transform.position = new Vector3 (0.3f, 4.1f, 0f);
 			ayy.GetComponent<RombieIntroScript>().SetSprite(1);
 		}
 
-		else if (timeLeft < 1f)
+		else if (timeLeft < 1f && IntroSpritesDisplayed < 3)
 		{
+			IntroSpritesDisplayed = 3;
 			var ayyay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
 			ayyay.transform.position = new Vector3 (1.7f, 4.1f, 0f);
 			ayyay.GetComponent<RombieIntroScript>().SetSprite(2);

@@ -122,6 +122,11 @@ public class LockedOrPlayScript : MonoBehaviour {
 	{
 		timeHeld = 0;
 		HoldActive = false;
+
+		// Nothing loads once the finger is up, so the loading display goes again.
+		if (sr != null) {
+			sr.enabled = false;
+		}
 	}
 	
 	public void OnTouchDown()
@@ -191,6 +196,8 @@ public class LockedOrPlayScript : MonoBehaviour {
                     GameObject.Find("AvailableCharactersController").GetComponent<ScarlettCharacter>().sprite};
 
 			Locked = false;
+			// The hold that unlocked does not go on to start the game.
+			HoldActive = false;
 		}
 	}
 	

@@ -19,6 +19,13 @@ public class NumericSpriteTextScript : MonoBehaviour {
 	{
 		float f = 0;
 
+		// The digits of the last text make way for the new ones.
+		foreach (var oldLetter in letters)
+		{
+			Destroy(oldLetter);
+		}
+		letters.Clear();
+
         foreach (var letter in text)
         {
 			var guiLetter = Instantiate(Resources.Load("TransformableSprite")) as GameObject;

@@ -595,7 +595,7 @@ public class PlayerScript : MonoBehaviour
 
 	/// <summary>
 	/// Priority is boost immunity, then armour absorbing the hit, then death or revive. With Revive
-	/// at 0 a hit does nothing here.
+	/// at 0, or while dying, a hit does nothing here.
 	/// </summary>
 	public void Kill()
 	{
@@ -609,12 +609,14 @@ public class PlayerScript : MonoBehaviour
 			explosion.transform.position = this.transform.position;
 			this.armorActive = false;
 			this.armorHit = true;
+			// The armour loop ends with the armour, whichever sprite state follows.
+			this.armourActiveAudioSource.Stop();
 			this.SetCurrentSprite();
 			// Marked in use again after SetCurrentSprite.
 			explosion.IsFree = false;
 			return ;
 		}
-		else if (this.Revive == 2)
+		else if (this.Revive == 2 && !this.dying)
 		{
 			this.dying = true;
 			this.SetCurrentSprite();

@@ -40,9 +40,9 @@ public class Pool
 	/// </summary>
 	public Poolable GetItem()
 	{
-		// The last item is tried first as a quick path; Last throws if the pool was created empty.
-		Poolable p = this.internalPool.Last();
-		if (p.IsFree)
+		// The last item is tried first as a quick path; a pool created empty has none.
+		Poolable p = this.internalPool.LastOrDefault();
+		if (p != null && p.IsFree)
 		{
 			p.IsFree = false;
 			return p;

@@ -35,11 +35,20 @@ public abstract class TappableTextureScript : MonoBehaviour {
 
     abstract protected void OnTap();
 
+    void Update()
+    {
+        // The depressed image shows until the delay has run out.
+        timeLeft -= Time.deltaTime;
+        if (timeLeft <= 0)
+        {
+            currentImage = normalImage;
+        }
+    }
+
     void OnGUI()
     {
-        // While timeLeft is positive the button counts as tapped every frame, so OnTap repeats;
-        // timeLeft is never reduced in this class.
-        tapped = GUI.Button(GetRect(), currentImage, guiStyle) || timeLeft > 0;
+        // A tap while the delay of the last one runs is ignored.
+        tapped = GUI.Button(GetRect(), currentImage, guiStyle) && timeLeft <= 0;
         if (tapped)
         {
             PreOnTap();

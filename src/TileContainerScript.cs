@@ -27,9 +27,9 @@ public class TileContainerScript : MonoBehaviour {
 		var numTilesPerRow = (BackgroundControllerScript.PlayAreaXExtents * 2) / tileImage.bounds.size.x;
 		var numTilesPerColumn = BackgroundControllerScript.PageHeight / tileImage.bounds.size.y;
 
-		// Example: 7.4 tiles fit in a row, so 0.2 is added to the start x.
-		var xStartExtra = (float) (numTilesPerRow - (int)(numTilesPerRow))/2f;
-		var yStartExtra = (float) (numTilesPerColumn - (int)(numTilesPerColumn))/2f;
+		// Example: 7.4 tiles fit in a row, so 0.2 tile widths are added to the start x.
+		var xStartExtra = (float) (numTilesPerRow - (int)(numTilesPerRow))/2f * tileImage.bounds.size.x;
+		var yStartExtra = (float) (numTilesPerColumn - (int)(numTilesPerColumn))/2f * tileImage.bounds.size.y;
 
 		var startX = -BackgroundControllerScript.PlayAreaXExtents + xStartExtra;
 		var pos = new Vector3(startX, -yStartExtra, 1f);

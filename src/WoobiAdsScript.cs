@@ -24,7 +24,7 @@ public class WoobiAdsScript : MonoBehaviour {
 		int index;
 		for (int i=0; i<8; i++)
 		{
-			index = UnityEngine.Random.Range(0, alpha.Length-1);
+			index = UnityEngine.Random.Range(0, alpha.Length);
 			if (index <= 26 && i % 2 == 0)
 				randomString.Append(alpha[index].ToString().ToLower());
 			else

@@ -381,9 +381,9 @@ public class WoobiBridge
 		public static void Upload(string appId, string clientId, string publicKey, string itemName, int itemValue, string customParams, string errorFunctionName, string publishPointsFunctionName)
 		{
 			#if UNITY_IPHONE
-			WoobiIOSAccess.PublishPoints(appId, clientId, publicKey, itemName, "-1"+itemValue, customParams, errorFunctionName, publishPointsFunctionName);
+			WoobiIOSAccess.PublishPoints(appId, clientId, publicKey, itemName, itemValue.ToString(), customParams, errorFunctionName, publishPointsFunctionName);
 			#elif UNITY_ANDROID
-			WoobiAndroidAccess.PublishPoints(appId, clientId, publicKey, itemName, "-1"+itemValue, customParams, errorFunctionName, publishPointsFunctionName);
+			WoobiAndroidAccess.PublishPoints(appId, clientId, publicKey, itemName, itemValue.ToString(), customParams, errorFunctionName, publishPointsFunctionName);
 			#endif
 		}
 				
@@ -586,7 +586,7 @@ public class WoobiBridge
         /// </param>
         public static void CallXPopup(string appId, string clientId, string actionName, WoobiBridge.POINT_TYPE pointType, string publicKey, string customParams, AD_TYPE adType)
 		{
-			#if UNITY_ANDROID || UNITY_IPHONE
+			#if UNITY_ANDROID
 			WoobiAndroidAccess.CallXPopup(appId, clientId, actionName, ((int)pointType), publicKey, customParams, ((int)adType));
 			#endif
 		}

@@ -71,6 +71,7 @@ public class MenuTests
 		Assert.NotNull(Play.Seen("sprite LevelLoading"));
 		Play.Do("release", "wait 1");
 		Assert.DoesNotContain("level: MainScene", Play.Printed);
+		Assert.Null(Play.Seen("sprite LevelLoading"));
 
 		Play.Do("touch 360 90", "wait 1.1");
 		Assert.Contains("level: MainScene", Play.Printed);

@@ -78,6 +78,12 @@ public class PlayTests
 		}
 		Assert.InRange(jump, 10, 11);
 		Assert.Null(Play.Seen("sprite TransformableSprite(Clone)"));
+
+		var text = Play.Drop("NumericSpriteText", 0, 0).GetComponent<NumericSpriteTextScript>();
+		text.SetText("25");
+		text.SetText("7");
+		Engine.Frame();
+		Assert.Equal(new[] { "Digit/7" }, text.GetComponentsInChildren<SpriteRenderer>().Select(r => r.sprite.name));
 	}
 
 	/// <summary>Drops a pickup above the character and waits until it is taken.</summary>

@@ -99,7 +99,7 @@ public class PublicCallsTests
 	{
 		Play.Start(null);
 		int made = 0;
-		var pool = new Pool(2, () =>
+		Func<Pool.Poolable> make = () =>
 		{
 			made++;
 			var g = new GameObject("shatter");
@@ -107,7 +107,8 @@ public class PublicCallsTests
 			var item = g.AddComponent<ArmourDeathScript>();
 			item.ArmourDeathSprites = Frames(1);
 			return item;
-		});
+		};
+		var pool = new Pool(2, make);
 		var first = pool.GetItem();
 		var second = pool.GetItem();
 		Assert.NotSame(first, second);
@@ -119,6 +120,7 @@ public class PublicCallsTests
 		Assert.Equal(3, made);
 		Assert.NotSame(first, third);
 		Assert.NotSame(second, third);
+		Assert.False(new Pool(0, make).GetItem().IsFree);
 	}
 
 	[Fact]

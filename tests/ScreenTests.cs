@@ -45,6 +45,8 @@ public class ScreenTests
 		Assert.Contains("field \"MyApp\" (30, 260, 690, 30)", GUI.LastPass);
 		Click(100, 790);
 		Assert.Equal("log: Woobi: GetAndShowSponsoredBy(MyApp, TestClientIdUnity)", Play.Printed.Last());
+		WoobiBridge.Upload("MyApp", "TestClientIdUnity", "key", "coins", 5, "", "onError", "onPublished");
+		Assert.Equal("log: Woobi: PublishPoints(MyApp, TestClientIdUnity, coins, 5, )", Play.Printed.Last());
 		Play.Do("key Escape");
 		Assert.True(Engine.QuitRequested);
 	}

@@ -20,7 +20,7 @@ public class StageTests
 	[Fact]
 	public void StagesRunInOrderWithTheirBackgroundsAndLoopBackAfterTheBoss()
 	{
-		var player = Play.StartGame(7, ("tutorial", 2));
+		var player = Play.StartGame(13, ("tutorial", 2));
 		var seen = new List<string>();
 		var started = new List<float>();
 		var tiles = GameObject.Find("TileContainer(Clone)").transform;
@@ -53,6 +53,7 @@ public class StageTests
 		Play.Do("wait 1.2");
 		Assert.InRange(GameObject.Find("VS").transform.position.y, -0.05f, 0);
 		Assert.EndsWith(" RombieIntro/0", Play.Seen("sprite RombieIntro(Clone) world (-1.40, 4.10)"));
+		Assert.Equal(1, Play.Count("sprite RombieIntro(Clone)"));
 		Play.Do("wait 1");
 		Assert.EndsWith(" RombieIntro/1", Play.Seen("sprite RombieIntro(Clone) world (0.30, 4.10)"));
 		Play.Do("wait 1");
@@ -139,7 +140,7 @@ public class StageTests
 		float from = container.position.y;
 		Play.Bot(30, () => container.position.y < from);
 		Assert.Equal(0, print.percentComplete);
-		Play.Bot(3);
+		Play.Bot(10, () => Play.Count("sprite Tile(Clone)") > 4);
 		Assert.True(Play.Count("sprite Tile(Clone)") > 4);
 
 		float percent = 0, y = container.position.y;
@@ -156,6 +157,8 @@ public class StageTests
 		Assert.InRange(cleared, 1, tiles.Length - 1);
 		Assert.Equal(100f * cleared / tiles.Length, percent, 2);
 		Assert.InRange(paid, Mathf.CeilToInt(500 * percent / 100), Mathf.CeilToInt(500 * percent / 100) + 2);
+		Play.Bot(1);
+		Assert.Equal(0, Play.Count("sprite Tile(Clone)"));
 	}
 
 	[Fact]
@@ -186,7 +189,7 @@ public class StageTests
 	[Fact]
 	public void BossComesDownAttacksWithHandsHeadAndAmmoTakesTwelveHitsAndEndsItsStage()
 	{
-		Play.StartGame(6, ("tutorial", 2));
+		Play.StartGame(3, ("tutorial", 2));
 		Play.Bot(60, () => GameObject.Find("Boss(Clone)"), Head);
 		var boss = GameObject.Find("Boss(Clone)");
 		var brain = boss.GetComponent<BossBrainScript>();
@@ -235,5 +238,18 @@ public class StageTests
 		Play.Bot(0.1f);
 		Assert.Equal("plain", Backgrounds());
 		Assert.Null(GameObject.Find("Boss(Clone)"));
+
+		var hand = Play.Drop("Boss", 0, 3.5f).GetComponentsInChildren<BossHandScript>()[0];
+		Play.Do("wait 0.1");
+		hand.InitiateAttack();
+		Play.Do("wait 1");
+		Play.Drop("KeyInkBullet", hand.transform.position.x, hand.transform.position.y);
+		Play.Do("wait 0.1");
+		Assert.Equal(BossHandScript.BossHandStatus.WAITING, hand.HandStatus);
+		hand.InitiateAttack();
+		Play.Do("wait 1.9");
+		Assert.Equal(BossHandScript.BossHandStatus.PREPARING, hand.HandStatus);
+		Play.Do("wait 0.2");
+		Assert.Equal(BossHandScript.BossHandStatus.ATTACKING, hand.HandStatus);
 	}
 }

@@ -297,7 +297,7 @@ namespace SELDANOR.Graphics.Sprite
 		/// </summary>
 		public void Stop()
 		{
-			if (HideOnFinish)
+			if (HideOnFinish && SpriteRenderer != null)
 			{
 				SpriteRenderer.sprite = null;
 			}
