@@ -15,7 +15,7 @@ public class BossHeadScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Boss=Boss=GameObject.FindGameObjectWithTag("Boss");
+		Boss=GameObject.FindGameObjectWithTag("Boss");
 		if (Boss!=null) {
 			BossBrain = Boss.GetComponent<BossBrainScript>();
 		}

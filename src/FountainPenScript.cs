@@ -111,7 +111,7 @@ public class FountainPenScript : BaseEnemyScript {
                 // Only the frame that reaches 0.2 s leaves the ink cloud, at any frame rate.
                 else if (timeActive > 0.2f - Time.deltaTime)
                 {
-                    var inkCloud = (GameObject)Instantiate(Resources.Load("InkCloud"), new Vector3(transform.localPosition.x - 0.2f, transform.localPosition.y, 0f), Quaternion.identity);
+                    Instantiate(Resources.Load("InkCloud"), new Vector3(transform.localPosition.x - 0.2f, transform.localPosition.y, 0f), Quaternion.identity);
                 }
                 break;
         }

@@ -248,7 +248,7 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	private void CreateAudioSource(out AudioSource target, AudioClip clip, bool loop)
 	{
-		target = (AudioSource) this.gameObject.AddComponent<AudioSource>();
+		target = this.gameObject.AddComponent<AudioSource>();
 		target.clip = clip;
 		target.loop = loop;
 		target.playOnAwake = false;

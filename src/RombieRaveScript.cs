@@ -57,7 +57,6 @@ public class RombieRaveScript : MonoBehaviour, GameStateControllerScript.IGameSt
 	public bool IsFinished
 	{
 		get {
-			bool tmp = this.timeLeft <= 0.0f;
-			return tmp; }
+			return this.timeLeft <= 0.0f; }
 	}
 }

@@ -28,8 +28,8 @@ public class TileContainerScript : MonoBehaviour {
 		var numTilesPerColumn = BackgroundControllerScript.PageHeight / tileImage.bounds.size.y;
 
 		// Example: 7.4 tiles fit in a row, so 0.2 tile widths are added to the start x.
-		var xStartExtra = (float) (numTilesPerRow - (int)(numTilesPerRow))/2f * tileImage.bounds.size.x;
-		var yStartExtra = (float) (numTilesPerColumn - (int)(numTilesPerColumn))/2f * tileImage.bounds.size.y;
+		var xStartExtra = (numTilesPerRow - (int)(numTilesPerRow))/2f * tileImage.bounds.size.x;
+		var yStartExtra = (numTilesPerColumn - (int)(numTilesPerColumn))/2f * tileImage.bounds.size.y;
 
 		var startX = -BackgroundControllerScript.PlayAreaXExtents + xStartExtra;
 		var pos = new Vector3(startX, -yStartExtra, 1f);
@@ -62,7 +62,7 @@ public class TileContainerScript : MonoBehaviour {
 		}
 
 		// Each tile is worth an equal share so clearing all reaches 100, e.g. 50 tiles at 2 each.
-		var percentage = 100f / (float)tiles.Count;
+		var percentage = 100f / tiles.Count;
 		foreach (var tile in tiles)
 		{
 			tile.GetComponent<TileScript>().Value = percentage;

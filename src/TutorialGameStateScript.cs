@@ -68,7 +68,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		GameObject dummyObj = (GameObject) Instantiate(Resources.Load("BlackHole"));
 		PositionHelpers.SetRandom2DPositionWithinScreenBounds(dummyObj);
 
-		dummyObj.transform.localPosition = new Vector3(Convert.ToSingle(UnityEngine.Random.Range(-1f, 0f)), dummyObj.transform.localPosition.y, 0);
+		dummyObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(-1f, 0f), dummyObj.transform.localPosition.y, 0);
 		var from = new Vector2(dummyObj.transform.position.x, dummyObj.transform.position.y);
 		var target = from + new Vector2(1.5f, -1f);
 
@@ -80,7 +80,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		dodgeObj.renderer.enabled = true;
 		
 		dodgeObj.transform.parent = dummyObj.transform;
-		dodgeObj.transform.localPosition += new Vector3(target.x, target.y, 0);; // offset
+		dodgeObj.transform.localPosition += new Vector3(target.x, target.y, 0); // offset
 	}
 	
 	private void ShowShoot()
@@ -88,7 +88,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		GameObject dummyObj = (GameObject) Instantiate(Resources.Load("PaperPlane"));
 		PositionHelpers.SetRandom2DPositionWithinScreenBounds(dummyObj);
 		
-		dummyObj.transform.localPosition = new Vector3(Convert.ToSingle(UnityEngine.Random.Range(-1f, 0f)), dummyObj.transform.localPosition.y, 0f);
+		dummyObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(-1f, 0f), dummyObj.transform.localPosition.y, 0f);
 		var from = new Vector2(dummyObj.transform.position.x, dummyObj.transform.position.y);
 		// Move arrow offset
 		var target = from + new Vector2(1.5f, -2f);
@@ -101,7 +101,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		shootObj.renderer.enabled = true;
 		
 		shootObj.transform.parent = dummyObj.transform;
-		shootObj.transform.localPosition += new Vector3(target.x, target.y, 0);; // offset
+		shootObj.transform.localPosition += new Vector3(target.x, target.y, 0); // offset
 	}
 	
 	private void ShowCollect(String CollectItem)
@@ -109,7 +109,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		GameObject dummyObj = (GameObject) Instantiate(Resources.Load(CollectItem));
 		PositionHelpers.SetRandom2DPositionWithinScreenBounds(dummyObj);
 		
-		dummyObj.transform.localPosition = new Vector3(Convert.ToSingle(UnityEngine.Random.Range(-1f, 1f)), dummyObj.transform.localPosition.y, 0);
+		dummyObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(-1f, 1f), dummyObj.transform.localPosition.y, 0);
 		
 		var from = new Vector2(dummyObj.transform.position.x, dummyObj.transform.position.y);
 		var target = from + new Vector2(0f, -1f);
@@ -121,7 +121,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 		collectObj.renderer.enabled = true;
 		
 		collectObj.transform.parent = dummyObj.transform;
-		collectObj.transform.localPosition += new Vector3(target.x, target.y, 0);; // offset
+		collectObj.transform.localPosition += new Vector3(target.x, target.y, 0); // offset
 
 
 		PowerUpScript powerupScript = dummyObj.GetComponent<PowerUpScript>();
