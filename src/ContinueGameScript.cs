@@ -93,8 +93,8 @@ public class ContinueGameScript : MonoBehaviour
                     {
                         touchInput = Input.GetTouch(0);
                         //Create a vector with finger positions
-                        Vector3 pz = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-                        Vector2 touchPos = new Vector2(pz.x, pz.y);
+                        Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+                        Vector2 touchPos = new Vector2(worldPoint.x, worldPoint.y);
 
                         //Perform the mouse action             
                         if (gameObject.GetComponent<BoxCollider2D>() == Physics2D.OverlapPoint(touchPos))

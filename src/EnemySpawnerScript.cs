@@ -101,14 +101,14 @@ public class EnemySpawnerScript : MonoBehaviour
                 return;
             }
 
-            var gameObject = Instantiate(prefab) as GameObject;
+            var enemy = Instantiate(prefab) as GameObject;
 
-            if (gameObject == null)
+            if (enemy == null)
             {
                 return;
             }
 
-            PositionHelpers.SetRandom2DPositionWithinScreenBounds(gameObject);
+            PositionHelpers.SetRandom2DPositionWithinScreenBounds(enemy);
 
         }
         else

@@ -29,17 +29,17 @@ public class HighlighterLineScript : MonoBehaviour {
 			
 				{
 		
-				Vector3 Direciton;
+				Vector3 Direction;
 				
-				Direciton = new Vector3 ();
+				Direction = new Vector3 ();
 				
-				Direciton.x = 0;
-				Direciton.y = -BackgroundControllerScript.CurrentBackgroundSpeed;
-				Direciton.z = 0;
+				Direction.x = 0;
+				Direction.y = -BackgroundControllerScript.CurrentBackgroundSpeed;
+				Direction.z = 0;
 				
-				Direciton *= Time.deltaTime;
+				Direction *= Time.deltaTime;
 				
-				transform.Translate(Direciton);
+				transform.Translate(Direction);
 				}
 		
 		

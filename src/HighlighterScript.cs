@@ -42,13 +42,13 @@ public class HighlighterScript : BaseEnemyScript {
 
 	void DetachLine()
 	{
-		Transform[] Test = GetComponentsInChildren<Transform>();
+		Transform[] children = GetComponentsInChildren<Transform>();
 		
 		// Length 2 means this transform plus exactly one child, the line; anything else leaves the
 		// children attached.
-		if (Test.Length == 2)
+		if (children.Length == 2)
 		{
-			Test[1].parent = null;
+			children[1].parent = null;
 			
 		}
 	}

@@ -99,7 +99,7 @@ public class InkBulletScript : Pool.Poolable
         EyesGenerated = false;
     }
 
-    public void Explode(string Collider, bool ShowEyes)
+    public void Explode(string colliderTag, bool ShowEyes)
     {
         currentVelocity = Vector3.zero;
         currentSprites = explosion;
@@ -114,7 +114,7 @@ public class InkBulletScript : Pool.Poolable
         if (!EyesGenerated)
         {
             if(ShowEyes)
-                GenerateDeathEyes(Collider);
+                GenerateDeathEyes(colliderTag);
         }
         this.gameObject.transform.localScale = new Vector3(explosionScale, explosionScale, 1);
         collider2D.enabled = false;
@@ -146,10 +146,10 @@ public class InkBulletScript : Pool.Poolable
             
     }
 
-    private void GenerateDeathEyes(string Collider)
+    private void GenerateDeathEyes(string colliderTag)
     {
         // Create death eyes and set them as child objects of the exploding bullet
-        for (int i = 0; i < ((Collider.Contains("Spider"))?3:2); i++)
+        for (int i = 0; i < ((colliderTag.Contains("Spider"))?3:2); i++)
         {
             // Eyes are parented to the bullet so they scroll and get freed with it.
             GameObject eye = (GameObject)Instantiate(Resources.Load("DeathEyes"), new Vector3(gameObject.transform.position.x + eyeCoordinates[i][0], gameObject.transform.position.y + eyeCoordinates[i][1], 0), Quaternion.identity);

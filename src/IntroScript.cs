@@ -52,25 +52,25 @@ public class IntroScript : MonoBehaviour, GameStateControllerScript.IGameStateSc
 		else if (timeLeft < 3f && timeLeft >= 2f && IntroSpritesDisplayed < 1)
 		{
 			IntroSpritesDisplayed = 1;
-			var ay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
-			ay.transform.position = new Vector3 (-1.4f, 4.1f, 0f);
-			ay.GetComponent<RombieIntroScript>().SetSprite(0);
+			var rombieIntro = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			rombieIntro.transform.position = new Vector3 (-1.4f, 4.1f, 0f);
+			rombieIntro.GetComponent<RombieIntroScript>().SetSprite(0);
 		}
 
 		else if (timeLeft < 2f && timeLeft >= 1f && IntroSpritesDisplayed < 2)
 		{
 			IntroSpritesDisplayed = 2;
-			var ayy = Instantiate(Resources.Load("RombieIntro")) as GameObject;
-			ayy.transform.position = new Vector3 (0.3f, 4.1f, 0f);
-			ayy.GetComponent<RombieIntroScript>().SetSprite(1);
+			var rombieIntro = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			rombieIntro.transform.position = new Vector3 (0.3f, 4.1f, 0f);
+			rombieIntro.GetComponent<RombieIntroScript>().SetSprite(1);
 		}
 
 		else if (timeLeft < 1f && IntroSpritesDisplayed < 3)
 		{
 			IntroSpritesDisplayed = 3;
-			var ayyay = Instantiate(Resources.Load("RombieIntro")) as GameObject;
-			ayyay.transform.position = new Vector3 (1.7f, 4.1f, 0f);
-			ayyay.GetComponent<RombieIntroScript>().SetSprite(2);
+			var rombieIntro = Instantiate(Resources.Load("RombieIntro")) as GameObject;
+			rombieIntro.transform.position = new Vector3 (1.7f, 4.1f, 0f);
+			rombieIntro.GetComponent<RombieIntroScript>().SetSprite(2);
 		}
 
 	}

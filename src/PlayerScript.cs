@@ -296,26 +296,26 @@ public class PlayerScript : MonoBehaviour
 
 		// Trail particle systems are found by child name; all start with emission off and
 		// SetCurrentTrails turns on the right ones.
-		ParticleSystem[] hooks = this.gameObject.GetComponentsInChildren<ParticleSystem>();
-		for (int i = 0; i < hooks.Length; i++)
+		ParticleSystem[] trails = this.gameObject.GetComponentsInChildren<ParticleSystem>();
+		for (int i = 0; i < trails.Length; i++)
 		{
-			if (hooks[i].name == "Key Trail")
+			if (trails[i].name == "Key Trail")
 			{
-				keyPS = hooks[i];
+				keyPS = trails[i];
 			}
-			else if (hooks[i].name == "Yellow Trail")
+			else if (trails[i].name == "Yellow Trail")
 			{
-				yellowPS = hooks[i];
+				yellowPS = trails[i];
 			}
-			else if (hooks[i].name == "Magenta Trail")
+			else if (trails[i].name == "Magenta Trail")
 			{
-				magentaPS = hooks[i];
+				magentaPS = trails[i];
 			}
-			else if (hooks[i].name == "Cyan Trail")
+			else if (trails[i].name == "Cyan Trail")
 			{
-				cyanPS = hooks[i];
+				cyanPS = trails[i];
 			}
-			hooks[i].enableEmission = false;
+			trails[i].enableEmission = false;
 		}
 	}
 

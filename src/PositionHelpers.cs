@@ -14,7 +14,7 @@ public static class PositionHelpers {
 	public static Vector2 GenerateRandom2DPositionWithinScreenBounds(GameObject input)
 	{
 		// The viewport corner (1,1) gives the world position of the top edge; only its y is used.
-		Vector2 centre_of_screen = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 1));
+		Vector2 top_right_of_screen = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 1));
 		Vector2 sprite_half_size = new Vector2();
 		sprite_half_size.x = input.collider2D.bounds.extents.x;
 		// The taller of collider and renderer is used so the object is fully above the view when
@@ -25,7 +25,7 @@ public static class PositionHelpers {
 		// inside the play area.
 		float rand_x = UnityEngine.Random.Range(-BackgroundControllerScript.PlayAreaXExtents + sprite_half_size.x, BackgroundControllerScript.PlayAreaXExtents - sprite_half_size.x);
 
-		return new Vector2(rand_x, centre_of_screen.y + sprite_half_size.y);
+		return new Vector2(rand_x, top_right_of_screen.y + sprite_half_size.y);
 
 	}
 	
