@@ -16,7 +16,7 @@ public class BossBrainScript : MonoBehaviour {
 	/// Starts at 12; above 7 is green, 4 to 7 yellow, 3 or less red.
 	/// </summary>
 	private int Health;
-	private float DeltaTime;
+	private float TimeSinceAttack;
 	private float AttackTime;
 	private int NumberOfAttacks;
 	
@@ -145,7 +145,7 @@ public class BossBrainScript : MonoBehaviour {
 		if (this.transform.position.y <= 3.5f) {
 			this.transform.position=StartingPoint;
 		}
-		DeltaTime+=Time.deltaTime;
+		TimeSinceAttack+=Time.deltaTime;
 		
 		if(playerScript==null) {
 			playerScript=GameObject.FindObjectOfType(typeof(PlayerScript)) as PlayerScript;
@@ -153,9 +153,9 @@ public class BossBrainScript : MonoBehaviour {
 			playerScript.StopUnlimitedAmmo();
 		}
 		
-		if (DeltaTime>=AttackTime) {
+		if (TimeSinceAttack>=AttackTime) {
 			Attack();
-			DeltaTime=0;
+			TimeSinceAttack=0;
 		}		
 		
 		// Every third attack spawns an ammo pickup at a random on-screen position.

@@ -10,7 +10,7 @@ public class BossHandScript : MonoBehaviour {
 	private Vector3 StartingPoint;
 	private BossHandStatus bossHandStatus;
 	
-	private float DeltaTime;
+	private float TimePreparing;
 	
 	public BossHandStatus HandStatus {
 		get {
@@ -33,7 +33,7 @@ public class BossHandScript : MonoBehaviour {
 	
 	public void ReturnHand() {
 		this.transform.position=StartingPoint;
-		DeltaTime=0;
+		TimePreparing=0;
 		bossHandStatus = BossHandStatus.WAITING;
 	}
 	
@@ -52,7 +52,7 @@ public class BossHandScript : MonoBehaviour {
 		// The hand always returns to y 2.5 whatever its placed height.
 		StartingPoint.y=2.5f;
 		bossHandStatus=BossHandStatus.WAITING;
-		DeltaTime=0;
+		TimePreparing=0;
 		Boss=GameObject.FindGameObjectWithTag("Boss");
 		if (Boss!=null) {
 			BossBrain = Boss.GetComponent<BossBrainScript>();
@@ -76,9 +76,9 @@ public class BossHandScript : MonoBehaviour {
 		}
 		
 		if (bossHandStatus==BossHandStatus.PREPARING) {
-			DeltaTime+=Time.deltaTime;
+			TimePreparing+=Time.deltaTime;
 			// Two seconds of preparation before the hand starts moving down.
-			if (DeltaTime>=2) {
+			if (TimePreparing>=2) {
 				bossHandStatus=BossHandStatus.ATTACKING;
 			}
 		}else if (bossHandStatus==BossHandStatus.ATTACKING) {
@@ -109,7 +109,7 @@ public class BossHandScript : MonoBehaviour {
 			}
 		} else if (collider.tag.Contains("InkBullet")) {
 			this.transform.position=StartingPoint;
-			DeltaTime=0;
+			TimePreparing=0;
 			// The status is set to WAITING just before the check, so any ink hit on a hand counts
 			// as a shot on the boss.
 			bossHandStatus=BossHandStatus.WAITING;

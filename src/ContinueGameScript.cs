@@ -19,7 +19,7 @@ public class ContinueGameScript : MonoBehaviour
 
     private GUIText txtCountdown;
 
-    private float deltaTime;
+    private float timeSinceTick;
 
     private SpriteRenderer sr;
 
@@ -36,7 +36,7 @@ public class ContinueGameScript : MonoBehaviour
     {
         coinCount = GameObject.Find("CoinCount").GetComponent<CoinCountScript>();
         sr = gameObject.GetComponent<SpriteRenderer>();
-        deltaTime = 0;
+        timeSinceTick = 0;
         txtCountdown = gameObject.GetComponent<GUIText>();
         if (txtCountdown != null)
         {
@@ -116,11 +116,11 @@ public class ContinueGameScript : MonoBehaviour
 
                     // Counter ticks once per second, so the prompt stays about six seconds, from 5
                     // down past 0.
-                    deltaTime += Time.deltaTime;
-                    if (deltaTime >= 1)
+                    timeSinceTick += Time.deltaTime;
+                    if (timeSinceTick >= 1)
                     {
                         counter--;
-                        deltaTime = 0;
+                        timeSinceTick = 0;
 
                         if (counter < 0)
                         {

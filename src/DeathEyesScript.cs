@@ -20,7 +20,7 @@ public class DeathEyesScript : MonoBehaviour {
 
     private Sprite[] activeSprite;
 
-    private float deltaTime;
+    private float timeSinceChange;
 
     private int currentSprite;
 
@@ -45,7 +45,7 @@ public class DeathEyesScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        deltaTime += Time.deltaTime;
+        timeSinceChange += Time.deltaTime;
 
         if (sr != null)
         {
@@ -57,14 +57,14 @@ public class DeathEyesScript : MonoBehaviour {
 
         // After the last frame the sprite holds until RestartTime passes, then the sequence
         // restarts.
-        if (deltaTime >= BlinkTime && currentSprite < activeSprite.Length)
+        if (timeSinceChange >= BlinkTime && currentSprite < activeSprite.Length)
         {
             currentSprite++;
-            deltaTime = 0;
+            timeSinceChange = 0;
         }
-        else if (currentSprite >= activeSprite.Length && deltaTime >= RestartTime)
+        else if (currentSprite >= activeSprite.Length && timeSinceChange >= RestartTime)
         {
-            deltaTime = 0;
+            timeSinceChange = 0;
             currentSprite = 0;
         }
 

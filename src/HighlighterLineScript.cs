@@ -12,7 +12,7 @@ public class HighlighterLineScript : MonoBehaviour {
 	bool Stop;
 
 	Transform Parent;
-	float SpeedIncrese;
+	float SpeedIncrease;
 
 	// Update is called once per frame
 	void Update () 

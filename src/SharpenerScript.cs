@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class SharpenerScript : BaseEnemyScript {
 
-	float timeSinceShotChance = 0f;
+	float timeSinceShot = 0f;
 	/// <summary>
-	/// Fires every 1.25 seconds unconditionally; there is no random chance despite the field name.
+	/// Fires every 1.25 seconds unconditionally; there is no random chance.
 	/// </summary>
 	const float shootInterval = 1.25f;
 
@@ -27,11 +27,11 @@ public class SharpenerScript : BaseEnemyScript {
 	
 	// Update is called once per frame
 	protected override void EnemyUpdate () {
-		timeSinceShotChance += Time.deltaTime;
+		timeSinceShot += Time.deltaTime;
 		
-		if (timeSinceShotChance >= shootInterval)
+		if (timeSinceShot >= shootInterval)
 		{
-			timeSinceShotChance = 0;
+			timeSinceShot = 0;
 			Fire();				
 		}
 	}

@@ -20,7 +20,7 @@ public class TappableCollider2DScript : MonoBehaviour
 
 	private bool touchActive;
 	private Vector3 startingPosition;
-	private Vector3 lastKnowPosition;
+	private Vector3 lastKnownPosition;
 
 	public Action OnTouchDownCallback = () => { };
 	public Action OnTouchUpCallback = () => { };
@@ -48,12 +48,12 @@ public class TappableCollider2DScript : MonoBehaviour
 
 		if (touchActive)
 		{
-			lastKnowPosition = touch.position;
+			lastKnownPosition = touch.position;
 			// Delta is start minus current, in screen pixels, so positive x means the finger moved
 			// left. For example, a start x of 500 and a current x of 380 give 120, which passes a
 			// threshold of 100 and reports LEFT. Horizontal is checked first, and the callback
 			// repeats every frame while past the threshold.
-			Vector3 delta = startingPosition - lastKnowPosition;
+			Vector3 delta = startingPosition - lastKnownPosition;
 
 			if (delta.x > xDragThreshold)
 			{
