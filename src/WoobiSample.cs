@@ -182,7 +182,7 @@ public class WoobiSample : MonoBehaviour
 			WoobiBridge.ShowOffers(osIndependentAppId, osIndependentClientId); 
 		}
 
-		if(GUI.Button(new Rect(30 + buttonHeightOrWidthx3 + 10, currentHeight, buttonHeightOrWidthx3, buttonHeightOrWidth), "Offers Count"))
+		if(GUI.Button(new Rect(30 + buttonHeightOrWidthx3 + spaceBetweenItems, currentHeight, buttonHeightOrWidthx3, buttonHeightOrWidth), "Offers Count"))
 		{
 			mLabelText = "Waiting for offers count..";
             // The count arrives later through OnOffersCount or OnCountError. The label shows the
@@ -200,7 +200,7 @@ public class WoobiSample : MonoBehaviour
 			WoobiBridge.ShowPopup(osIndependentAppId, osIndependentClientId);
 		}
 
-		if(GUI.Button(new Rect(30 + buttonHeightOrWidthx3 + 10, currentHeight, buttonHeightOrWidthx3, buttonHeightOrWidth), "Popups Count"))
+		if(GUI.Button(new Rect(30 + buttonHeightOrWidthx3 + spaceBetweenItems, currentHeight, buttonHeightOrWidthx3, buttonHeightOrWidth), "Popups Count"))
 		{
 			mLabelText = "Waiting for popup count..";
             WoobiBridge.GetPopupCount(osIndependentAppId, osIndependentClientId, OnCountError, OnPopupCount); 
