@@ -11,9 +11,9 @@ public class HorizontalPencilScript : BaseEnemyScript {
 	protected override void EnemyUpdate(){
 		if (IsFirstPass) {
 			// An even or odd roll from 0..99 picks the left or right lane with equal odds.
-			int i = Random.Range(0,100);
+			int roll = Random.Range(0,100);
 
-			if (i%2 == 0) {
+			if (roll%2 == 0) {
 				gameObject.transform.position = new Vector3 (-0.68f, gameObject.transform.position.y, 0);
 			} else {
 				gameObject.transform.position = new Vector3 (0.64f, gameObject.transform.position.y, 0);

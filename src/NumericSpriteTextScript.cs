@@ -17,7 +17,7 @@ public class NumericSpriteTextScript : MonoBehaviour {
 
 	public void SetText(string text)
 	{
-		float f = 0;
+		float xOffset = 0;
 
 		// The digits of the last text make way for the new ones.
 		foreach (var oldLetter in letters)
@@ -38,14 +38,14 @@ public class NumericSpriteTextScript : MonoBehaviour {
 			guiLetter.transform.localPosition = new Vector3(0,0,1);
 			// Each digit is placed right of the previous one by the rendered width; text must
 			// contain only digits, or Parse throws.
-			guiLetter.transform.Translate(new Vector3(f, 0, 0));
+			guiLetter.transform.Translate(new Vector3(xOffset, 0, 0));
 
 			(guiLetter.renderer as SpriteRenderer).sprite = digits[int.Parse(letter.ToString())];
 			guiLetter.renderer.sortingLayerName = "GUI";
 			
 			letters.Add(guiLetter);
 			
-			f += guiLetter.renderer.bounds.size.x;
+			xOffset += guiLetter.renderer.bounds.size.x;
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 	private float TutorialStartTime;
 	private float TutorialRepeatTime;
 	private int TutorialCounter;
-	private int Counter;
+	private int CollectHintsShown;
 	private int NumberOfTutorialsShown;
 	private bool hasSlidLeft;
 	private bool hasSlidRight;
@@ -255,31 +255,31 @@ public class TutorialGameStateScript : MonoBehaviour, GameStateControllerScript.
 			
 			if ((TutorialStartTime >= 17) && (TutorialCounter == 4))
 			{
-				if (Counter == 0)
+				if (CollectHintsShown == 0)
 				{
 					ShowCollect("Ammo");
 				}
-				else if (Counter == 1)
+				else if (CollectHintsShown == 1)
 				{
 					ShowCollect("Coin");
 				}
-				else if (Counter == 2)
+				else if (CollectHintsShown == 2)
 				{
 					ShowCollect("Armor");
 				}
 				TutorialCounter += 1;
-				Counter += 1;
+				CollectHintsShown += 1;
 			}
 			
 			// Loops dodge, shoot and collect three times, once each for ammo, coin and armor, by
 			// rewinding the clock to 12.5.
-			if ((Counter < 3) && (TutorialStartTime >= 17) && (TutorialCounter == 5))
+			if ((CollectHintsShown < 3) && (TutorialStartTime >= 17) && (TutorialCounter == 5))
 			{
 				TutorialCounter = 2;
 				TutorialStartTime = 12.5f;
 			}
 			
-			else if (Counter >= 3)
+			else if (CollectHintsShown >= 3)
 			{
 				IsFinished = true;
 				NumberOfTutorialsShown += 1;
